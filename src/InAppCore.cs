@@ -1,0 +1,12 @@
+using UnityEngine;
+
+//
+//	main android Class for IAP
+//
+public abstract class InAppCore : InAppAndroid 
+{
+	protected InAppCore()
+	{
+	}
+
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class TreeBreak : DecoBreak {
+
+    public Animator decoAnimator;
+
+	public override void decorBreak()
+    {
+        if(decoAnimator != null)
+        {
+            decoAnimator.Play("Break");
+        }
+        Invoke("lateDestroy", 0.5f);
+    }
+
+    public override void lateDestroy()
+    {
+        Destroy(this.gameObject);
+    }
+}
