@@ -131,6 +131,9 @@ public class DamageCalculator{
         if (reference == 12) {
             return merc9.value;
         }
+        if (reference == 13) {
+            return merc10.value;
+        }
         return 0;
     }
 
@@ -1032,8 +1035,7 @@ public class DamageModifier {
 
     /// <summary>
     /// This removes every entry whose id was registered as volatile, then forgets those ids.
-    /// Entries added as non-volatile stay across prestiges. This method changes only the
-    /// dictionary; value keeps its last sum until recalculateDamage runs again.
+    /// Entries added as non-volatile stay across prestiges. The sum is rebuilt from what stays.
     /// </summary>
     public void prestige() {
         // The loop reads volatileStrings while removing from modifiers, a different collection, so
@@ -1044,6 +1046,7 @@ public class DamageModifier {
             }
         }
         volatileStrings.Clear();
+        recalculateDamage();
     }
 
     public void debug() {

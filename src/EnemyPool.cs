@@ -134,7 +134,7 @@ public class EnemyPool : MonoBehaviour {
 				xpAmount *= 150;
 				// The uber chest returns early. It skips the boss, fairy, ten-times and halving
 				// rules below and only applies the general drop rate.
-				xpAmount *= GameController.instance.generalCoinDrop / 100;
+				xpAmount *= GameController.instance.generalCoinDrop / 100f;
 				
 				GameController.instance.statsController.chestsKilled++;
 				GameController.instance.achivementController.checkChests();
@@ -150,9 +150,6 @@ public class EnemyPool : MonoBehaviour {
 				GameController.instance.statsController.enemiesKilled++;
 				GameController.instance.achivementController.checkKills();
 				GameController.instance.effectsController.setKills();
-				
-				GameController.instance.statsController.chestsKilled++;
-				GameController.instance.achivementController.checkChests();
 			
 				StartCoroutine(laterDestroy(enemy,0));
 
@@ -160,9 +157,9 @@ public class EnemyPool : MonoBehaviour {
 				return;
 			}
 
-			xpAmount *= GameController.instance.generalCoinDrop / 100;
+			xpAmount *= GameController.instance.generalCoinDrop / 100f;
 			if (enemy.GetComponent<Enemy>().amIBoss) {
-				xpAmount *= GameController.instance.bossCoinDrop / 100;
+				xpAmount *= GameController.instance.bossCoinDrop / 100f;
 			}
 
             xpAmount *= smallLvMul;

@@ -172,26 +172,18 @@ public class GameController : MonoBehaviour {
             if (merc.levelMerc < 1)
                 continue;
 
-            acum += (float)mercenaryControl.mercenaries[i].GetComponent<Mercenary>().damage * (mercenaryControl.mercenaries[i].GetComponent<Mercenary>().totalDamageModifier / 100.0f);
             float atkTime = (merc.timePerAttack/((merc.attackSpeedModifier/100.0f) * (merc.relicAttackSpeedModifier/100.0f)));
-            // This divides the whole running total, so earlier mercenaries are divided again by
-            // every later one's attack time. The result depends on the order of the array.
-            acum /= atkTime;
+            acum += (float)mercenaryControl.mercenaries[i].GetComponent<Mercenary>().damage * (mercenaryControl.mercenaries[i].GetComponent<Mercenary>().totalDamageModifier / 100.0f) / atkTime;
         }
         statsController.mercDps = acum;
     }
 
 	public void GoTripleAtk()
 	{
-		// Cash
-		God.diamonds.spendCash(300, (bool isSuccess)=>{
-			if(isSuccess)
-			{
-				tripleAtkStart = System.DateTime.Now;
-				God.gameStates.SaveState("tripleAtkStart", tripleAtkStart);
-				isTripleAtk = true;
-			}
-		});
+		// Paid for by UIPerks.usePerk before it calls this.
+		tripleAtkStart = System.DateTime.Now;
+		God.gameStates.SaveState("tripleAtkStart", tripleAtkStart);
+		isTripleAtk = true;
 	}
 
 	void loadTripleAtk()
@@ -211,15 +203,10 @@ public class GameController : MonoBehaviour {
 
 	public void GoFairyRush()
 	{
-		// Cash
-		God.diamonds.spendCash(400, (bool isSuccess)=>{
-			if(isSuccess)
-			{
-				fairyRushStart = System.DateTime.Now;
-				God.gameStates.SaveState("fairyRushStart", fairyRushStart);
-				isFairyRush = true;
-			}
-		});
+		// Paid for by UIPerks.usePerk before it calls this.
+		fairyRushStart = System.DateTime.Now;
+		God.gameStates.SaveState("fairyRushStart", fairyRushStart);
+		isFairyRush = true;
 	}
 
 	void loadFairyRush()
@@ -267,6 +254,7 @@ public class GameController : MonoBehaviour {
 		
 		God.coins.resetCash();
 		coinsToCollect = 0;
+		God.gameStates.SaveState("collect_coins", coinsToCollect);
 		lastTimeInGame = System.DateTime.Now;
 		worldGenerator.resetWorld();
 		// resetForPrestige sets the level to 0 before resetLevel saves it. Reversing the order
@@ -375,7 +363,7 @@ public class GameController : MonoBehaviour {
 	
 	void OnApplicationFocus(bool pauseStatus){
 		// When focus comes back, offline earnings are calculated from the saved time.
-		if(!pauseStatus){
+		if(pauseStatus){
 			lastTimeInGame = God.gameStates.LoadState<DateTime>("lasttime_online");
 			if(lastTimeInGame == default(DateTime)) {
 				lastTimeInGame = System.DateTime.Now;
@@ -496,7 +484,7 @@ public class GameController : MonoBehaviour {
 		
 		// Total offline damage divided by one enemy's HP gives the number of kills, and each kill
 		// pays one XP unit. For example, 39000 damage against 3900 HP gives 10 kills.
-		double totalDamage = ((double)(heroDmgTotal) / (enemyPool.getEnemyHp())) * this.playerProgression.getXpToGive();
+		double totalDamage = ((double)(heroDmgTotal) / (enemyPool.getEnemyHp())) * this.playerProgression.getXpToGive(false);
 		coinsToCollect = God.gameStates.LoadState<double>("collect_coins");
 		coinsToCollect += totalDamage;
 

@@ -26,6 +26,7 @@ public class InAppsCity : InAppCore
         products.Add(new InAppProduct(2, "com.melrotia.tapventures.in_apps_tier_3", "t3_diamonds", "-",false, 4, 9.99f));
         products.Add(new InAppProduct(3, "com.melrotia.tapventures.in_apps_tier_4", "t4_diamonds", "-",false, 5, 29.99f));
         products.Add(new InAppProduct(4, "com.melrotia.tapventures.in_apps_tier_5", "t5_diamonds", "-", false, 6, 49.99f));
+        products.Add(new InAppProduct(5, "com.melrotia.tapventures.in_apps_tier_6", "t6_diamonds", "-", false, 7, 99.99f));
         Init(products);
     }
 

@@ -58,9 +58,9 @@ public class Mercenary : Character
         }
         // 150, 120 and 100 give 100 + 50 + 20 + 0 = 170.
         totalDamageModifier = 100 + ((damageMultiplier - 100) + (relicDamageMultiplier - 100) + (mult - 100));
-        // This result replaces the previous line, so only the damage controller entry at 2 + id
+        // This result replaces the previous line, so only the damage controller entry at 3 + id
         // counts.
-        totalDamageModifier = 100 + GameController.instance.damageController.getDamageModifier(2 + id);
+        totalDamageModifier = 100 + GameController.instance.damageController.getDamageModifier(3 + id);
     }
 
     public void levelUp(double _damage)
@@ -81,6 +81,7 @@ public class Mercenary : Character
         saveMerc(idMerc);
         // Stops attacks before hiding the object so no repeating call is left.
         this.CancelInvoke("attack");
+        this.CancelInvoke("doubleAttack");
         gameObject.SetActive(false);
     }
 

@@ -107,8 +107,7 @@ public class MercenaryControl : MonoBehaviour
         // Restarted after levelling so the auto attack picks up the new level.
         merc.startAutoAttack();
 
-        // This saves under the 0-based mercNum while saveMercs and loadMercs use mercNum + 1.
-        merc.saveMerc(mercNum);
+        merc.saveMerc(merc.id);
 
         // Runs after levelUp so unlocks whose levelUnlock equals the new level are applied now.
         recalculateUnlocks(merc);

@@ -102,6 +102,7 @@ public class Relic
                         GameController.instance.damageController.addAbilityModifier("relic_" + id, false, false, false, false, true, false, progression[level-1], false, false);
                     else
                         GameController.instance.damageController.addAbilityModifier("relic_" + id, false, false, false, false, false, true, progression[level-1], false, false);
+                    GameController.instance.abilitiesControl.abilities[relicTypeRef].powerModifier = 100 + progression[level-1];
                 } else if(affectation == 1)
                 {
                     GameController.instance.abilitiesControl.abilities[relicTypeRef].durationModifier = progression[level-1];
@@ -129,7 +130,7 @@ public class Relic
                 if (relicTypeRef == 3)
                     GameController.instance.offlineCoinDrop = 100 + progression[level - 1];
                 else if (relicTypeRef == 4)
-                    GameController.instance.timeForBoss = 30 * ((100 + progression[level - 1])/100);
+                    GameController.instance.timeForBoss = 30 * (100 + progression[level - 1]) / 100;
                 else if (relicTypeRef == 5)
                     GameController.instance.chanceTenTimesCoins = progression[level-1];
                 else if (relicTypeRef == 6)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using HaskServices;
 
 public class UIPerks : MonoBehaviour {
 
@@ -176,7 +175,7 @@ public class UIPerks : MonoBehaviour {
 
 		// The amount shown for the rain perk is 15000 times the XP value times the coin drop
 		// percent over 100. For example, 2 and 50 give 15000.
-		float dmg = 15000f * GameController.instance.playerProgression.getXpToGive(true) * (GameController.instance.generalCoinDrop/100);
+		float dmg = 15000f * GameController.instance.playerProgression.getXpToGive(true) * (GameController.instance.generalCoinDrop/100f);
 		string title02 = LocaleManager.getLiteral("_make_it_rain", "x", NumberConvertor.formatNumber(dmg)) ;
 
 		string title03 = LocaleManager.getLiteral("_end_cooldowns");
@@ -201,12 +200,12 @@ public class UIPerks : MonoBehaviour {
 
 		// Store products 0 to 5 fill the six buy boxes in order, so both lists need at least six
 		// entries.
-		ProductInfo p1 = InAppBase.GetInstance().getProductByID(0);
-		ProductInfo p2 = InAppBase.GetInstance().getProductByID(1);
-		ProductInfo p3 = InAppBase.GetInstance().getProductByID(2);
-		ProductInfo p4 = InAppBase.GetInstance().getProductByID(3);
-		ProductInfo p5 = InAppBase.GetInstance().getProductByID(4);
-		ProductInfo p6 = InAppBase.GetInstance().getProductByID(5);
+		InAppBase.InAppProduct p1 = InAppBase.GetInstance().getProductByID(0);
+		InAppBase.InAppProduct p2 = InAppBase.GetInstance().getProductByID(1);
+		InAppBase.InAppProduct p3 = InAppBase.GetInstance().getProductByID(2);
+		InAppBase.InAppProduct p4 = InAppBase.GetInstance().getProductByID(3);
+		InAppBase.InAppProduct p5 = InAppBase.GetInstance().getProductByID(4);
+		InAppBase.InAppProduct p6 = InAppBase.GetInstance().getProductByID(5);
 		
 		boxesReal[0].Init(p1);
 		boxesReal[1].Init(p2);

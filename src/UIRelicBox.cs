@@ -76,7 +76,7 @@ public class UIRelicBox : MonoBehaviour {
 	string processDescription(Relic reli){
 		string content = string.Empty;
 		
-		if(reli.relicType == Relic.RelicType.Character){
+		if(reli.relicType == Relic.RelicType.Hero){
 			
 			if(reli.affectation == 0){
 				content += LocaleManager.getLiteral("_damage");

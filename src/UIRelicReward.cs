@@ -34,7 +34,7 @@ public class UIRelicReward : MonoBehaviour {
 	string processDescription(Relic reli){
 		string content = string.Empty;
 		
-		if(reli.relicType == Relic.RelicType.Character){
+		if(reli.relicType == Relic.RelicType.Hero){
 			
 			if(reli.affectation == 0){
 				content += LocaleManager.getLiteral("_damage");
