@@ -102,7 +102,7 @@ public class Relic
                         GameController.instance.damageController.addAbilityModifier("relic_" + id, false, false, false, false, true, false, progression[level-1], false, false);
                     else
                         GameController.instance.damageController.addAbilityModifier("relic_" + id, false, false, false, false, false, true, progression[level-1], false, false);
-                    GameController.instance.abilitiesControl.abilities[relicTypeRef].powerModifier = 100 + progression[level-1];
+                    GameController.instance.abilitiesControl.abilities[relicTypeRef].powerModifier = progression[level-1];
                 } else if(affectation == 1)
                 {
                     GameController.instance.abilitiesControl.abilities[relicTypeRef].durationModifier = progression[level-1];
