@@ -1,8 +1,9 @@
 using System.Globalization;
+using UnityEngine;
 
 /// <summary>
 /// One balance (coins or diamonds), kept encrypted in PlayerPrefs under its key and loaded when
-/// it is created.
+/// it is created. Every change is kept; save also writes the prefs to disk at once.
 /// </summary>
 public class CashFlow {
 
@@ -22,8 +23,9 @@ public class CashFlow {
 
 	public void awardCash(float amount, bool save) {
 		balance += amount;
+		saveCash();
 		if (save) {
-			saveCash();
+			PlayerPrefs.Save();
 		}
 	}
 
