@@ -116,6 +116,19 @@ public static class SceneBuilder
 		uiGame.panelHeroes = uiHeroes.gameObject;
 		uiGame.animPanelHeroes = uiHeroes.gameObject.AddComponent<Animator>();
 		uiHeroes.scrollFletxes = Add<ScrollRect>("Scroll", uiHeroes.transform);
+		// Each level-up button holds its cost text, which updateData tints by what the coins afford.
+		uiHeroes.heroButtons = new Button[3];
+		uiHeroes.nextLevelCosts = new Text[3];
+		for (int i = 0; i < 3; i++) {
+			uiHeroes.heroButtons[i] = Add<Button>("heroButtons[" + i + "]", uiHeroes.transform);
+			uiHeroes.nextLevelCosts[i] = Add<Text>("nextLevelCosts[" + i + "]", uiHeroes.heroButtons[i].transform);
+		}
+		uiHeroes.abilityButtons = new Button[6];
+		uiHeroes.abilityNextCost = new Text[6];
+		for (int i = 0; i < 6; i++) {
+			uiHeroes.abilityButtons[i] = Add<Button>("abilityButtons[" + i + "]", uiHeroes.transform);
+			uiHeroes.abilityNextCost[i] = Add<Text>("abilityNextCost[" + i + "]", uiHeroes.abilityButtons[i].transform);
+		}
 
 		UIMercenary uiMercs = Add<UIMercenary>("PanelMercenaries", uiGame.transform, false);
 		uiGame.uiMercenaries = uiMercs;
@@ -348,6 +361,11 @@ public static class SceneBuilder
 		promo.promoImage = Add<Image>("promoImage", promo.promoPanel.transform);
 
 		FillEngineFields();
+		// The merc panel's unlock badges stay hidden until their unlock is reached.
+		foreach (Animator[] badges in new[] { uiMercs.animsUnlocks1, uiMercs.animsUnlocks2, uiMercs.animsUnlocks3, uiMercs.animsUnlocks4,
+			uiMercs.animsUnlocks5, uiMercs.animsUnlocks6, uiMercs.animsUnlocks7, uiMercs.animsUnlocks8, uiMercs.animsUnlocks9, uiMercs.animsUnlocks10 }) {
+			foreach (Animator a in badges) a.gameObject.SetActive(false);
+		}
 
 		EngineLoop.LoadScene(roots, new Type[] { typeof(God), typeof(GameUI), typeof(MercenaryControl), typeof(EnemyPool),
 			typeof(AmbientController), typeof(GameController), typeof(GenController) });

@@ -227,7 +227,7 @@ public void claimReward(int idAchivement){
 	public void checkShards(){
 		if (achivements [7].isRewardAvailable)
 			return;
-		float value = (float)GameController.instance.prestigeController.getPrestigeShards();
+		float value = GameController.instance.statsController.shardsCollected;
 		achivements[7].checkValue(value);
 	}
 	public void checkRelics(){

@@ -90,7 +90,7 @@ public class DamageCalculator{
 
     /// <summary>
     /// This maps a flat reference number to a unit's summed offset. References 0 to 2 are heroes 1
-    /// to 3, and references 4 to 12 are mercenaries 1 to 9. Every other number returns 0, which
+    /// to 3, and references 4 to 13 are mercenaries 1 to 10. Every other number returns 0, which
     /// reads the same as a unit with no bonuses.
     /// </summary>
     public float getDamageModifier(int reference) {

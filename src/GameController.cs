@@ -263,6 +263,10 @@ public class GameController : MonoBehaviour {
 		resetLevel();
 		
 		damageController.prestige();
+		// Heroes keep their damage percentage until it is recalculated from what stays.
+		foreach(PlayerController pc in characters) {
+			pc.recalculateDamageModifier();
+		}
 		
 		statsController.resetStats();
 		
@@ -440,8 +444,8 @@ public class GameController : MonoBehaviour {
 		if(lastTimeInGame == default(DateTime)) {
 			lastTimeInGame = System.DateTime.Now;
 		}else{
-			// Offline coins need the mercs and the enemy HP, but this runs before loadMercs. It
-			// uses whatever mercenary data is present at that point.
+			// Offline coins need the mercs and the enemy HP, so this runs after loadMercs and
+			// updateEnemyHp.
 			calculateRecollectMoney(lastTimeInGame);
 		}
 
@@ -483,8 +487,9 @@ public class GameController : MonoBehaviour {
 		}
 		
 		// Total offline damage divided by one enemy's HP gives the number of kills, and each kill
-		// pays one XP unit. For example, 39000 damage against 3900 HP gives 10 kills.
-		double totalDamage = ((double)(heroDmgTotal) / (enemyPool.getEnemyHp())) * this.playerProgression.getXpToGive(false);
+		// pays one XP unit times the offline coin percentage. For example, 39000 damage against
+		// 3900 HP gives 10 kills.
+		double totalDamage = ((double)(heroDmgTotal) / (enemyPool.getEnemyHp())) * this.playerProgression.getXpToGive(false) * (offlineCoinDrop / 100f);
 		coinsToCollect = God.gameStates.LoadState<double>("collect_coins");
 		coinsToCollect += totalDamage;
 

@@ -240,9 +240,9 @@ public class PlayerController : Character
                 isCrit = true;
                 GameController.instance.statsController.criticalHits++;
                 GameController.instance.achivementController.checkCrits();
-                // The multiplier is rounded to a whole number, so 150% crit damage times 100%
-                // becomes round(1.5) = 2 under Unity's round-half-to-even.
-                damage3 *= Mathf.Round(criticalDamage * (relicriticalDamage/100) / 100);
+                // criticalDamage is a percentage and relicriticalDamage a percent multiplier:
+                // 150% crit damage with a 110 relic multiplies the hit by 1.65, then rounds it.
+                damage3 = System.Math.Round(damage3 * criticalDamage * (relicriticalDamage/100) / 100);
             }
             else
             {

@@ -40,6 +40,7 @@ public class CloudScore
 	public void SendScore(int score, string fbId, int unused, Action<bool, Dictionary<string, object>> callback)
 	{
 		PostScore(FB.PlayerId, score);
+		UnityEngine.Debug.Log("CloudScore: score " + score + " from " + FB.PlayerId);
 		if (callback != null) {
 			callback(true, new Dictionary<string, object> { { "score", best[FB.PlayerId].ToString() } });
 		}

@@ -15,8 +15,10 @@ public class StartTests : GameTest
 	[Fact]
 	public void RestartContinuesTheSavedCoinsAndHeroes()
 	{
+		// Past the tutorial a kill at level 0 pays about 3 coins, so the save holds the 200 a hero level costs.
 		PlayerPrefs.SetInt("tutorialState", 23);
 		Restart();
+		God.coins.awardCash(200, true);
 		Run("tap 300", "wait 5", "press UIGame.ShowPanelHeroes", "press UIHeroes.levelUp 0");
 		float coins = God.coins.Get();
 		int heroLevel = Game.characters[0].level;
