@@ -461,7 +461,7 @@ namespace UnityEngine
 		{
 			c.destroyed = true;
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb == null) return;
+			if ((object)mb == null) return;   // mb == null is already true: it is marked destroyed
 			behaviours.Remove(mb);
 			ticking.Remove(mb);
 			StopCoroutines(mb);
