@@ -559,7 +559,7 @@ public class GameController : MonoBehaviour {
 		// roughly with the square of the level.
 		RankingPoints += (float)nivellActual;
 
-		GameServicesBase.sendScore((int)RankingPoints, "LEADERBOARD_ID_PLACEHOLDER");
+		GameServicesBase.sendScore((int)RankingPoints, "YOUR_LEADERBOARD_ID");
 
 		if(string.IsNullOrEmpty(idFBToSend))
 		{

@@ -35,7 +35,7 @@ public class LevelTests : GameTest
 		Assert.NotEqual(biome, Game.worldGenerator.biomeActual);
 		// Each finished level adds its number: 0, then 1.
 		Assert.Equal(1, Game.RankingPoints);
-		Assert.Equal(1, GameServicesBase.scores["LEADERBOARD_ID_PLACEHOLDER"]);
+		Assert.Equal(1, GameServicesBase.scores["YOUR_LEADERBOARD_ID"]);
 		int sent;
 		Assert.True(CloudScore.instance.TryGetScore(Facebook.FB.PlayerId, out sent) && sent == 1);
 
