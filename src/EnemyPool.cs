@@ -157,7 +157,7 @@ public class EnemyPool : MonoBehaviour {
 				return;
 			}
 
-			xpAmount *= GameController.instance.generalCoinDrop / 100f;
+			xpAmount *= GameController.instance.generalCoinDrop / 100f * (GameController.instance.allGoldDrop / 100f);
 			if (enemy.GetComponent<Enemy>().amIBoss) {
 				xpAmount *= GameController.instance.bossCoinDrop / 100f;
 			}
