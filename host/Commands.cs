@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -15,7 +14,6 @@ public static class Commands
 
 	public static void Execute(string line) {
 		string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-		if (w.Length == 0) return;
 		int n = 1;
 		float seconds;
 		KeyCode key;
@@ -45,7 +43,6 @@ public static class Commands
 
 	// The header's texts: level, coins, diamonds.
 	public static string Header() {
-		if (God.instance == null) return string.Empty;
 		UIHeader h = God.instance.ui.uiGlobal.uiGame.uiHeader;
 		return "Level " + h.numberBiomes[0].text + " | Coins " + h.numberCoins.text + " | Diamonds " + h.numberDiamonds.text;
 	}
@@ -64,13 +61,10 @@ public static class Commands
 
 	// n taps on the play area, one per frame.
 	static void Tap(int n) {
+		PlaneEvents plane = UnityEngine.Object.FindObjectOfType<PlaneEvents>();
+		BaseEventData tap = new BaseEventData(UnityEngine.Object.FindObjectOfType<EventSystem>());
 		for (int i = 0; i < n; i++) {
-			PlaneEvents plane = UnityEngine.Object.FindObjectOfType<PlaneEvents>();
-			if (plane == null) {
-				Console.WriteLine("no PlaneEvents in the scene");
-				return;
-			}
-			EngineLoop.Press(() => plane.ClickPlane(new BaseEventData(UnityEngine.Object.FindObjectOfType<EventSystem>())));
+			EngineLoop.Press(() => plane.ClickPlane(tap));
 			EngineLoop.Frame();
 		}
 	}
@@ -101,10 +95,7 @@ public static class Commands
 		MonoBehaviour target0 = found[index];
 		MethodInfo method = null;
 		foreach (MethodInfo m in target0.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)) {
-			if (m.Name != methodName) continue;
-			ParameterInfo[] ps = m.GetParameters();
-			int required = Array.FindAll(ps, p => !p.IsOptional).Length;
-			if (args.Length >= required && args.Length <= ps.Length) {
+			if (m.Name == methodName && m.GetParameters().Length == args.Length) {
 				method = m;
 				break;
 			}
@@ -116,10 +107,6 @@ public static class Commands
 		ParameterInfo[] pars = method.GetParameters();
 		object[] values = new object[pars.Length];
 		for (int i = 0; i < pars.Length; i++) {
-			if (i >= args.Length) {
-				values[i] = pars[i].DefaultValue;
-				continue;
-			}
 			try {
 				values[i] = Parse(args[i], pars[i].ParameterType);
 			} catch (Exception) {
@@ -127,13 +114,8 @@ public static class Commands
 				return;
 			}
 		}
-		EngineLoop.Press(() => {
-			try {
-				method.Invoke(target0, values);
-			} catch (TargetInvocationException e) {
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-			}
-		});
+		// The method's own exception reaches the engine's log, not a TargetInvocationException.
+		EngineLoop.Press(() => method.Invoke(target0, BindingFlags.DoNotWrapExceptions, null, values, null));
 		EngineLoop.Frame();
 	}
 

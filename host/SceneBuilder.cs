@@ -9,14 +9,11 @@ using UnityEngine.UI;
 // the prefabs they instantiate; then loads it and runs its first frame.
 public static class SceneBuilder
 {
-	// Biomes in GenController.Biomes order: Plain, Ice, Cave, Lava, Laser, Summer.
-	static readonly string[] biomeNames = { "Plain", "Ice", "Cave", "Lava", "Laser", "Summer" };
+	// Enemies and bosses of the biomes in GenController.Biomes order: Plain, Ice, Cave, Lava, Laser, Summer.
 	static readonly string[][] biomeEnemies = {
 		new[] { "Slime", "Wolf" }, new[] { "Yeti", "Penguin" }, new[] { "Bat", "Spider" },
 		new[] { "Imp", "Salamander" }, new[] { "Drone", "Robot" }, new[] { "Crab", "Coconut" } };
 	static readonly string[] biomeBosses = { "Troll", "Ice Giant", "Cave Worm", "Fire Demon", "Mech", "Shark" };
-	static readonly Color32[] biomeFog = { new Color32(170, 210, 240, 255), new Color32(220, 235, 255, 255),
-		new Color32(40, 40, 50, 255), new Color32(120, 40, 20, 255), new Color32(60, 20, 90, 255), new Color32(250, 220, 160, 255) };
 
 	// Heroes 0-2 (locale keys "_knight" ...) and the levels that unlock them.
 	static readonly string[] heroNames = { "Knight", "Archer", "Mage" };
@@ -44,11 +41,11 @@ public static class SceneBuilder
 	}
 
 	static SceneBuilder() {
-		Lengths(3, "heroGameobjects", "heroNames", "heroLevels", "heroDamage", "heroPortraits", "nextLevelCosts",
-			"nextLevelDmg", "heroButtons", "criticalChance", "criticalDamage", "heroSprites", "numberBiomes", "spriteBiomes");
-		Lengths(6, "abilityGameobjects", "abilityButtons", "abilityNextCost", "abilityNextDmg", "abilityNames",
-			"abilityLevels", "abilityCurrent", "imageDurations", "titleButtons", "infoButtons", "iconAbilities",
-			"innerIconAbilities", "textAbilities", "innerTextAbilities", "spritesBiomes", "sprites");
+		Lengths(3, "heroGameobjects", "heroNames", "heroLevels", "heroDamage", "heroPortraits", "nextLevelDmg",
+			"criticalChance", "criticalDamage", "heroSprites", "numberBiomes", "spriteBiomes");
+		Lengths(6, "abilityGameobjects", "abilityNextDmg", "abilityNames", "abilityLevels", "abilityCurrent", "imageDurations",
+			"titleButtons", "infoButtons", "iconAbilities", "innerIconAbilities", "textAbilities", "innerTextAbilities",
+			"spritesBiomes", "sprites");
 		Lengths(10, "mercGameobjects", "mercNames", "mercDescriptions", "mercLevels", "mercCosts", "mercUpgrades",
 			"mercButtons", "mercPortraits", "effectWipes", "spritesMercs", "coins");
 		Lengths(UnlocksPerMerc, "animsUnlocks1", "animsUnlocks2", "animsUnlocks3", "animsUnlocks4", "animsUnlocks5",
@@ -57,7 +54,7 @@ public static class SceneBuilder
 		Lengths(RelicCount, "icons", "spritesIcons");
 		Lengths(13, "iconsAchivements");
 		Lengths(4, "leagueSprites");
-		Lengths(5, "starsFilled", "stars");
+		Lengths(5, "starsFilled");
 		Lengths(1, "texturesPradera", "texturesIce", "texturesLaser", "texturesLava", "texturesSummer");
 	}
 
@@ -70,13 +67,9 @@ public static class SceneBuilder
 		made = new List<GameObject>();
 		List<GameObject> roots = new List<GameObject>();
 
-		// Camera (Character.Awake finds it by name).
+		// The camera: UIGame sets its viewport, the camera shake moves it.
 		GameObject camGo = Root("Main Camera", roots);
-		camGo.tag = "MainCamera";
-		camGo.transform.position = new Vector3(0, 6, -12);
 		Camera mainCam = camGo.AddComponent<Camera>();
-		camGo.AddComponent<UnityStandardAssets.ImageEffects.ColorCorrectionCurves>();
-		camGo.AddComponent<CameraColorControl>().myCam = mainCam;
 
 		// God, its connection and the UI tree.
 		GameObject godGo = Root("God", roots);
@@ -218,7 +211,6 @@ public static class SceneBuilder
 		gc.ambientController = Add<AmbientController>("AmbientController", gcGo.transform);
 		gc.tutorialController = Add<TutorialController>("TutorialController", gcGo.transform);
 		gc.fairyController = Add<FairyController>("FairyController", gcGo.transform);
-		gc.fairyController.transform.position = new Vector3(0, 4, 6);
 
 		// Heroes, each with a pool of bullets (and triple-attack bullets) under its hand.
 		GameObject heroesGo = Root("Heroes", roots);
@@ -244,7 +236,6 @@ public static class SceneBuilder
 		List<Mercenary> mercs = new List<Mercenary>();
 		for (int i = 0; i < 10; i++) {
 			Mercenary m = Add<Mercenary>(mercNames[i], mercsGo.transform, false);
-			m.transform.position = new Vector3(i % 2 == 0 ? -4 - i / 2 : 4 + i / 2, 0, -1 - i / 2);
 			m.id = i + 1;
 			m.name = mercNames[i];
 			m.unlocksAtLevel = mercUnlocks[i];
@@ -333,9 +324,7 @@ public static class SceneBuilder
 		gc.ambientController.Ambients = new List<Ambient>();
 		for (int b = 0; b < 6; b++) {
 			Ambient amb = new Ambient();
-			amb.name = biomeNames[b];
 			amb.biomeRef = (GenController.Biomes)b;
-			amb.fogColor = biomeFog[b];
 			amb.minDecoDensity = 1;
 			amb.maxDecoDensity = 3;
 			amb.minXDecos = 120;
@@ -434,9 +423,7 @@ public static class SceneBuilder
 	}
 
 	static List<GameObject> Deco(string name) {
-		TreeBreak tree = Add<TreeBreak>(name, null);
-		tree.gameObject.tag = "Decorations";
-		return new List<GameObject> { tree.gameObject };
+		return new List<GameObject> { Add<TreeBreak>(name, null).gameObject };
 	}
 
 	// A visual effect prefab that removes itself.
@@ -503,17 +490,8 @@ public static class SceneBuilder
 	}
 
 	static object NewEngineObject(Type t, string name, Transform parent) {
-		if (t == typeof(Sprite)) {
-			Sprite s = Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f), 100);
-			s.name = name;
-			return s;
-		}
-		if (t == typeof(Texture2D)) {
-			Texture2D tex = new Texture2D(64, 64);
-			tex.name = name;
-			return tex;
-		}
-		if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return null;
+		if (t == typeof(Sprite)) return Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f), 100);
+		if (t == typeof(Texture2D)) return new Texture2D(64, 64);
 		GameObject go = Obj(name, parent);
 		if (t == typeof(GameObject)) return go;
 		if (t == typeof(Transform)) return go.transform;

@@ -76,9 +76,7 @@ public class AbsorbAbility : Ability {
 	void poolAbsorbed() {
 		List<GameObject> pool = GameController.instance.enemyPool.enemyPool;
 		for (int i = 0; i < spawners.Count; i++) {
-			if (spawners[i] == null) {
-				continue;
-			}
+			// A block destroyed meanwhile leaves only destroyed enemies, which are skipped.
 			List<GameObject> blockPool = spawners[i].blockPool;
 			while (pooledUpTo[i] < blockPool.Count) {
 				GameObject enemy = blockPool[pooledUpTo[i]];

@@ -20,9 +20,6 @@ public class Connection : MonoBehaviour {
 	/// Shows the image at url in target, downloading it the first time.
 	/// </summary>
 	public void loadImage(string url, Image target) {
-		if (string.IsNullOrEmpty(url)) {
-			return;
-		}
 		Sprite cached;
 		if (sprites.TryGetValue(url, out cached)) {
 			target.sprite = cached;

@@ -107,10 +107,7 @@ public abstract class FacebookCore : MonoBehaviour {
 				FBrequest request = new FBrequest();
 				request.id = r.GetProperty("id").GetString();
 				request.from_id = r.GetProperty("from").GetProperty("id").GetString();
-				request.from_name = r.GetProperty("from").GetProperty("name").GetString();
 				request.type = r.GetProperty("data").GetString();
-				request.when = r.GetProperty("created_time").GetString();
-				request.picture = "https://graph.facebook.com/" + request.from_id + "/picture?width=100&height=100";
 				loaded.Add(request);
 			}
 			requests = loaded;

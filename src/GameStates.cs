@@ -32,9 +32,6 @@ public class GameStates {
 		if (typeof(T) == typeof(double)) {
 			return (T)(object)double.Parse(text, CultureInfo.InvariantCulture);
 		}
-		if (typeof(T) == typeof(DateTime)) {
-			return (T)(object)DateTime.FromBinary(long.Parse(text, CultureInfo.InvariantCulture));
-		}
-		throw new NotSupportedException("LoadState<" + typeof(T).Name + ">");
+		return (T)(object)DateTime.FromBinary(long.Parse(text, CultureInfo.InvariantCulture));
 	}
 }

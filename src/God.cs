@@ -23,8 +23,5 @@ public class God : MonoBehaviour {
 		Perfil = new PlayerProfile();
 		// The connection runs its downloads as coroutines on God's object.
 		connection = GetComponent<Connection>();
-		if (connection == null) {
-			connection = gameObject.AddComponent<Connection>();
-		}
 	}
 }

@@ -21,12 +21,9 @@ public static class Utils {
 	}
 
 	/// <summary>
-	/// Seconds as "mm:ss" (minutes keep counting past 59); below zero shows 00:00.
+	/// Seconds as "mm:ss" (minutes keep counting past 59).
 	/// </summary>
 	public static string formatLongTime(int seconds) {
-		if (seconds < 0) {
-			seconds = 0;
-		}
 		return (seconds / 60).ToString("00") + ":" + (seconds % 60).ToString("00");
 	}
 

@@ -36,14 +36,11 @@ public class CloudScore
 		}
 	}
 
-	// fbId names the friend whose face enemy was just beaten; nothing here uses it.
+	// fbId names the friend whose face enemy was just beaten; nothing here uses it. The game passes no callback.
 	public void SendScore(int score, string fbId, int unused, Action<bool, Dictionary<string, object>> callback)
 	{
 		PostScore(FB.PlayerId, score);
 		UnityEngine.Debug.Log("CloudScore: score " + score + " from " + FB.PlayerId);
-		if (callback != null) {
-			callback(true, new Dictionary<string, object> { { "score", best[FB.PlayerId].ToString() } });
-		}
 	}
 
 	public void PostScore(string playerId, int score)

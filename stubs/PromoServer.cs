@@ -14,17 +14,12 @@ public static class PromoServer
 		StandInServers.Register(Host, Answer);
 	}
 
+	// The game asks two things: the banner to show (a form post to banner_server.php) and its image.
 	static string Answer(string url, Dictionary<string, string> form)
 	{
-		if (url.Contains("/images/banners/") && url.EndsWith(".png"))
+		if (url.EndsWith(".png"))
 			return "png";	// the engine gives a blank texture
-		if (!url.Contains("banner_server.php"))
-			return null;
-		string accion;
-		if (form == null || !form.TryGetValue("accion", out accion) || accion != "impresion")
-			return "{\"codigo\":\"1\"}";
-		string seen;
-		if (form.TryGetValue("seen", out seen) && Array.IndexOf(seen.Split(','), BannerId) >= 0)
+		if (Array.IndexOf(form["seen"].Split(','), BannerId) >= 0)
 			return "{\"codigo\":\"0\"}";
 		return "{\"codigo\":\"1\",\"id_banner\":\"" + BannerId + "\",\"titulo\":\"Another adventure\",\"descripcion\":\"Try our other game\"}";
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the iTween tweening library: MoveTo (position or along a path) and ScaleTo, timed or at a
+// Stand-in for the iTween tweening library: MoveTo (along a path) and ScaleTo, timed or at a
 // speed, after a delay, with linear/quad easing; on arrival the component removes itself and calls
 // "oncomplete" by name on "oncompletetarget" (never synchronously inside MoveTo/ScaleTo).
 using System;
@@ -13,6 +13,7 @@ public class iTween : MonoBehaviour
 	bool isMove;				// MoveTo (position) or ScaleTo (localScale)
 	Hashtable args;
 	Vector3[] points;			// from the start value through every goal point
+	float length;				// of the polyline through points
 	float duration;
 	float elapsed;
 	bool started;
@@ -38,7 +39,7 @@ public class iTween : MonoBehaviour
 	static void Launch(GameObject target, Hashtable args, bool isMove)
 	{
 		// A new tween of the same kind replaces a running one on that object.
-		foreach (iTween old in target.transform.GetComponents<iTween>())
+		foreach (iTween old in target.GetComponents<iTween>())
 			if (old.isMove == isMove)
 				Destroy(old);
 		iTween t = target.AddComponent<iTween>();
@@ -55,20 +56,14 @@ public class iTween : MonoBehaviour
 	{
 		started = true;
 		Vector3 from = isMove ? transform.position : transform.localScale;
-		Vector3[] goals = isMove && args.ContainsKey("path")
-			? (Vector3[])args["path"]
-			: new Vector3[] { (Vector3)args[isMove ? "position" : "scale"] };
+		Vector3[] goals = isMove ? (Vector3[])args["path"] : new Vector3[] { (Vector3)args["scale"] };
 		points = new Vector3[goals.Length + 1];
 		points[0] = from;
 		goals.CopyTo(points, 1);
-		if (args.ContainsKey("speed")) {
-			float length = 0f;
-			for (int i = 1; i < points.Length; i++)
-				length += (points[i] - points[i - 1]).magnitude;
-			duration = length / Arg("speed", 1f);
-		} else {
-			duration = Arg("time", 1f);
-		}
+		length = 0f;
+		for (int i = 1; i < points.Length; i++)
+			length += (points[i] - points[i - 1]).magnitude;
+		duration = args.ContainsKey("speed") ? length / Arg("speed", 1f) : Arg("time", 1f);
 	}
 
 	void Update()
@@ -102,9 +97,6 @@ public class iTween : MonoBehaviour
 	// The point at fraction f of the polyline's length.
 	Vector3 PointAt(float f)
 	{
-		float length = 0f;
-		for (int i = 1; i < points.Length; i++)
-			length += (points[i] - points[i - 1]).magnitude;
 		float left = f * length;
 		for (int i = 1; i < points.Length; i++) {
 			float seg = (points[i] - points[i - 1]).magnitude;
@@ -123,29 +115,21 @@ public class iTween : MonoBehaviour
 			transform.localScale = v;
 	}
 
-	// Calls "oncomplete" on every component of the target that has it, any access level.
+	// Calls "oncomplete" on every component of the target that has it, any access level; the callback's own
+	// exception reaches the engine's error log.
 	void Complete()
 	{
 		if (!args.ContainsKey("oncomplete"))
 			return;
 		string method = (string)args["oncomplete"];
-		GameObject target = args.ContainsKey("oncompletetarget") ? (GameObject)args["oncompletetarget"] : gameObject;
+		GameObject target = (GameObject)args["oncompletetarget"];
 		bool hasParam = args.ContainsKey("oncompleteparams");
 		object[] callArgs = hasParam ? new object[] { args["oncompleteparams"] } : new object[0];
-		foreach (MonoBehaviour mb in target.transform.GetComponents<MonoBehaviour>()) {
-			for (Type type = mb.GetType(); type != null; type = type.BaseType) {
-				MethodInfo m = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
-					null, hasParam ? new Type[] { args["oncompleteparams"].GetType() } : Type.EmptyTypes, null);
-				if (m != null) {
-					try {
-						m.Invoke(mb, callArgs);
-					} catch (TargetInvocationException e) {
-						// rethrow the callback's own exception for the engine's error log
-						System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-					}
-					break;
-				}
-			}
+		foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>()) {
+			MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
+				null, hasParam ? new Type[] { args["oncompleteparams"].GetType() } : Type.EmptyTypes, null);
+			if (m != null)
+				m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, callArgs, null);
 		}
 	}
 }

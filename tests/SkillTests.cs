@@ -10,12 +10,14 @@ public class SkillTests : SavedGameTest
 		get { return Game.abilitiesControl; }
 	}
 
-	static string Literal(string key) {
+	static string Literal(string key)
+	{
 		return LocaleTextReplacer.textFormater(LocaleManager.getLiteral(key), LocaleTextReplacer.TextFormat.Capitalize);
 	}
 
 	// Presses the skill's button, sees the figure change while it runs, and back (if it comes back) after its duration.
-	static void Use(string button, int slot, Func<double> figure, bool comesBack = true) {
+	static void Use(string button, int slot, Func<double> figure, bool comesBack = true)
+	{
 		Ability a = Skills.abilities[slot];
 		UISkills bar = Skills.skillsUi;
 		double before = figure();

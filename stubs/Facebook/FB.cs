@@ -25,11 +25,6 @@ namespace Facebook
 			Text = text;
 			Error = error;
 		}
-
-		public override string ToString()
-		{
-			return Error != null ? "error: " + Error : Text;
-		}
 	}
 
 	public static class FB
@@ -45,7 +40,7 @@ namespace Facebook
 		// A request waiting for the player: it comes "from" the friend it was sent to.
 		class Request
 		{
-			public string id, fromId, data, message, created;
+			public string id, fromId, data;
 		}
 		static readonly List<Request> requests = new List<Request>();
 		static int lastId;
@@ -90,10 +85,6 @@ namespace Facebook
 			string picture, string mediaSource, string actionName, string actionLink, string reference,
 			Dictionary<string, string[]> properties, FacebookDelegate callback)
 		{
-			if (!IsLoggedIn) {
-				Fail(callback);
-				return;
-			}
 			Debug.Log("Facebook feed: " + linkName + " - " + linkCaption + " " + link);
 			Answer(callback, new Dictionary<string, object> { { "id", PlayerId + "_" + (++lastId) } });
 		}
@@ -103,14 +94,7 @@ namespace Facebook
 		public static void AppRequest(string message, string[] to, List<object> filters, string[] excludeIds,
 			int? maxRecipients, string data, string title, FacebookDelegate callback)
 		{
-			if (!IsLoggedIn) {
-				Fail(callback);
-				return;
-			}
-			List<string> ids = new List<string>(to ?? new List<string>(friends.Keys).ToArray());
-			if (excludeIds != null) {
-				ids.RemoveAll(id => Array.IndexOf(excludeIds, id) >= 0);
-			}
+			List<string> ids = to != null ? new List<string>(to) : new List<string>(friends.Keys);
 			if (maxRecipients.HasValue && ids.Count > maxRecipients.Value) {
 				ids.RemoveRange(maxRecipients.Value, ids.Count - maxRecipients.Value);
 			}
@@ -120,27 +104,19 @@ namespace Facebook
 			}
 			string requestId = (++lastId).ToString();
 			foreach (string id in ids) {
-				requests.Add(new Request {
-					id = requestId + "_" + id, fromId = id, data = data, message = message,
-					created = DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss") + "+0000"
-				});
+				requests.Add(new Request { id = requestId + "_" + id, fromId = id, data = data });
 			}
 			Debug.Log("Facebook app request \"" + title + "\" (" + data + ") to " + string.Join(",", ids));
 			Answer(callback, new Dictionary<string, object> { { "request", requestId }, { "to", ids } });
 		}
 
-		// Graph API calls: GET /me, /me/friends, /me/apprequests, /me/taggable_friends; DELETE /<request id>.
+		// Graph API calls: GET /me, /me/friends, /me/apprequests; DELETE /<request id>.
 		public static void API(string query, HttpMethod method, FacebookDelegate callback)
 		{
-			if (!IsLoggedIn) {
-				Fail(callback);
-				return;
-			}
-			string path = query.Split('?')[0].TrimEnd('/');
 			if (method == HttpMethod.DELETE) {
-				int found = requests.FindIndex(r => "/" + r.id == path);
+				int found = requests.FindIndex(r => "/" + r.id == query);
 				if (found < 0) {
-					callback(new FBResult(null, "(#100) Unknown object " + path));
+					callback(new FBResult(null, "(#100) Unknown object " + query));
 					return;
 				}
 				requests.RemoveAt(found);
@@ -148,7 +124,7 @@ namespace Facebook
 				return;
 			}
 			List<object> rows = new List<object>();
-			switch (path) {
+			switch (query) {
 			case "/me":
 				Answer(callback, User(PlayerId));
 				return;
@@ -156,28 +132,16 @@ namespace Facebook
 				foreach (string id in friends.Keys) {
 					rows.Add(User(id));
 				}
-				Answer(callback, new Dictionary<string, object> { { "data", rows },
-					{ "summary", new Dictionary<string, object> { { "total_count", rows.Count } } } });
-				return;
-			case "/me/taggable_friends":
-				foreach (string id in friends.Keys) {
-					Dictionary<string, object> row = User(id);
-					row["picture"] = new Dictionary<string, object> { { "data", new Dictionary<string, object> {
-						{ "is_silhouette", false }, { "url", "https://graph.facebook.com/" + id + "/picture" } } } };
-					rows.Add(row);
-				}
 				Answer(callback, new Dictionary<string, object> { { "data", rows } });
 				return;
 			case "/me/apprequests":
 				foreach (Request r in requests) {
-					rows.Add(new Dictionary<string, object> {
-						{ "id", r.id }, { "from", User(r.fromId) }, { "to", User(PlayerId) },
-						{ "message", r.message }, { "data", r.data }, { "created_time", r.created } });
+					rows.Add(new Dictionary<string, object> { { "id", r.id }, { "from", User(r.fromId) }, { "data", r.data } });
 				}
 				Answer(callback, new Dictionary<string, object> { { "data", rows } });
 				return;
 			}
-			callback(new FBResult(null, "(#803) Unknown path " + path));
+			callback(new FBResult(null, "(#803) Unknown path " + query));
 		}
 
 		static Dictionary<string, object> User(string id)
@@ -187,16 +151,7 @@ namespace Facebook
 
 		static void Answer(FacebookDelegate callback, Dictionary<string, object> body)
 		{
-			if (callback != null) {
-				callback(new FBResult(JsonSerializer.Serialize(body)));
-			}
-		}
-
-		static void Fail(FacebookDelegate callback)
-		{
-			if (callback != null) {
-				callback(new FBResult(null, "Not logged in"));
-			}
+			callback(new FBResult(JsonSerializer.Serialize(body)));
 		}
 	}
 }

@@ -20,11 +20,11 @@ namespace UnityEngine
 		public static readonly AndroidJavaObject currentActivity = new AndroidJavaObject("com.unity3d.player.UnityPlayerActivity");
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		readonly string className;
 
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public AndroidJavaObject(string className) { this.className = className; }
 
 		public void Call(string methodName, params object[] args) { Call<object>(methodName, args); }
 
@@ -63,8 +63,6 @@ namespace UnityEngine
 				return (T)(object)new AndroidJavaObject("java.util.Locale");
 			throw new Exception("java.lang.NoSuchMethodError: " + className + "." + methodName);
 		}
-
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

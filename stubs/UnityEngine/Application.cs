@@ -66,7 +66,6 @@ namespace UnityEngine
 			if (!Directory.Exists(dir)) return null;
 			string[] files = Directory.GetFiles(dir, Path.GetFileName(path) + ".*");
 			if (files.Length == 0) return null;
-			Array.Sort(files, StringComparer.Ordinal);
 			TextAsset asset = new TextAsset(File.ReadAllText(files[0]));
 			asset.name = Path.GetFileName(path);
 			return asset;
@@ -76,8 +75,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HeaderAttribute : Attribute
 	{
-		public readonly string header;
-		public HeaderAttribute(string header) { this.header = header; }
+		public HeaderAttribute(string header) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

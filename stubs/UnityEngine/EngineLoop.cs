@@ -21,7 +21,6 @@ namespace UnityEngine
 			public double due;
 			public float rate;   // < 0: once
 			public long id;
-			public int lastFrame = -1;
 		}
 
 		static readonly List<GameObject> gameObjects = new List<GameObject>();
@@ -72,7 +71,7 @@ namespace UnityEngine
 
 		public static void LoadScene(IList<GameObject> roots, IList<Type> order)
 		{
-			executionOrder = new List<Type>(order ?? new Type[0]);
+			executionOrder = new List<Type>(order);
 			execIndex.Clear();
 			foreach (GameObject root in roots) MarkScene(root.transform);
 			SceneLoaded = true;
@@ -297,16 +296,13 @@ namespace UnityEngine
 
 		static void Call(MonoBehaviour mb, MethodInfo m, object[] args)
 		{
-			object result = null;
 			try {
-				result = m.Invoke(mb, args.Length == 0 ? null : args);
+				m.Invoke(mb, args.Length == 0 ? null : args);
 			} catch (TargetInvocationException e) {
 				LogException(e.InnerException ?? e);
 			} catch (Exception e) {
 				LogException(e);
 			}
-			IEnumerator routine = result as IEnumerator;   // IEnumerator Start() runs as a coroutine
-			if (routine != null) StartCoroutine(mb, routine);
 		}
 
 		internal static void LogException(Exception e)
@@ -345,10 +341,9 @@ namespace UnityEngine
 			while (true) {
 				InvokeEntry best = null;
 				foreach (InvokeEntry e in invokes)
-					if (e.id < limit && e.due <= Time.timeD && e.lastFrame != frameCount && (best == null || e.due < best.due)) best = e;
+					if (e.id < limit && e.due <= Time.timeD && (best == null || e.due < best.due)) best = e;
 				if (best == null) break;
 				if (best.rate < 0f) invokes.Remove(best);
-				else if (best.rate == 0f) best.lastFrame = frameCount;
 				else best.due += best.rate;
 				if (best.target.destroyed) { invokes.Remove(best); continue; }
 				Call(best.target, best.method, new object[0]);
@@ -407,7 +402,6 @@ namespace UnityEngine
 				object w = co.waitFor;
 				if (w is WaitForSeconds && Time.timeD < co.resumeAt) continue;
 				if (w is WWW && !((WWW)w).isDone) continue;
-				if (w is Coroutine && !((Coroutine)w).done) continue;
 				Step(co);
 			}
 		}
@@ -473,17 +467,16 @@ namespace UnityEngine
 	{
 		static readonly Stopwatch watch = Stopwatch.StartNew();
 		internal static double timeD, levelLoadTime;
-		static float timeScaleV = 1f;
 
 		public static float time { get { return (float)timeD; } }
 		public static float deltaTime { get; private set; }
-		public static float timeScale { get { return timeScaleV; } set { timeScaleV = value; } }
+		public static float timeScale { get; set; } = 1f;
 		public static float realtimeSinceStartup { get { return (float)watch.Elapsed.TotalSeconds; } }
 		public static float timeSinceLevelLoad { get { return (float)(timeD - levelLoadTime); } }
 
 		internal static void Advance(float unscaled)
 		{
-			deltaTime = unscaled * timeScaleV;
+			deltaTime = unscaled * timeScale;
 			timeD += deltaTime;
 		}
 
@@ -492,13 +485,12 @@ namespace UnityEngine
 			timeD = 0;
 			levelLoadTime = 0;
 			deltaTime = 0;
-			timeScaleV = 1f;
+			timeScale = 1f;
 		}
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 		Menu = 319
 	}
@@ -527,13 +519,8 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { EngineLoop.LogError(message == null ? "Null" : message.ToString()); }
 	}
 
-	public class UnityException : Exception
-	{
-		public UnityException() { }
-		public UnityException(string message) : base(message) { }
-	}
+	public class UnityException : Exception { }
 }

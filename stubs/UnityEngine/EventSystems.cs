@@ -11,7 +11,6 @@ namespace UnityEngine.EventSystems
 
 	public class BaseEventData
 	{
-		readonly EventSystem system;
-		public BaseEventData(EventSystem eventSystem) { system = eventSystem; }
+		public BaseEventData(EventSystem eventSystem) { }
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool rect)
 		{
@@ -118,10 +117,7 @@ namespace UnityEngine
 		internal GameObject go;
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public override string name {
-			get { return go != null ? go.name : base.name; }
-			set { if (go != null) go.name = value; else base.name = value; }
-		}
+		public override string name { get { return go.name; } set { go.name = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
@@ -144,8 +140,6 @@ namespace UnityEngine
 	{
 		internal bool awoken, startSent, enabledState;   // enabledState: OnEnable sent, OnDisable not yet
 
-		public MonoBehaviour() { }
-
 		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
@@ -156,15 +150,13 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();

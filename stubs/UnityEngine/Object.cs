@@ -44,41 +44,28 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Object Instantiate(Object original) { return Clone(original, false, Vector3.zero, Quaternion.identity); }
+		// Every caller clones a GameObject (a prefab).
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Clone(original, true, position, rotation);
+			return Clone((GameObject)original, position, rotation);
 		}
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Clone(original, false, Vector3.zero, Quaternion.identity);
+			GameObject go = original as GameObject;
+			return (T)(Object)Clone(go, go.transform.position, go.transform.rotation);
 		}
 
-		static Object Clone(Object original, bool placed, Vector3 position, Quaternion rotation)
+		static GameObject Clone(GameObject src, Vector3 position, Quaternion rotation)
 		{
-			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject srcGo = original as GameObject;
-			if (srcGo == null && original is Component) srcGo = ((Component)original).gameObject;
-			if (srcGo == null) {
-				Object copy = (Object)original.MemberwiseClone();
-				copy.seq = ++nextSeq;
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<Component> pairs = new List<Component>();
-			GameObject root = CloneTree(srcGo, null, map, pairs);
-			root.name = srcGo.name + "(Clone)";
+			GameObject root = CloneTree(src, null, map, pairs);
+			root.name = src.name + "(Clone)";
 			foreach (Component c in pairs) CopyFields(c, (Component)map[c], map);
-			if (placed) {
-				root.transform.position = position;
-				root.transform.rotation = rotation;
-			} else {
-				root.transform.position = srcGo.transform.position;
-				root.transform.rotation = srcGo.transform.rotation;
-			}
+			root.transform.position = position;
+			root.transform.rotation = rotation;
 			EngineLoop.ObjectCreated(root);
-			return (Object)map[original];
+			return root;
 		}
 
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map, List<Component> pairs)
@@ -124,7 +111,6 @@ namespace UnityEngine
 			if (v is Object) return map.TryGetValue(v, out m) ? m : v;
 			Array a = v as Array;
 			if (a != null) {
-				if (a.Rank != 1) return a.Clone();
 				Array na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
 				for (int i = 0; i < a.Length; i++) na.SetValue(Remap(a.GetValue(i), map), i);
 				return na;

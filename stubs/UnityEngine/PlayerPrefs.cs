@@ -22,7 +22,6 @@ namespace UnityEngine
 				if (value == null || !File.Exists(value)) return;
 				foreach (string line in File.ReadAllLines(value, Encoding.UTF8)) {
 					string[] p = line.Split('\t');
-					if (p.Length != 3) continue;
 					string key = Unescape(p[1]), v = Unescape(p[2]);
 					if (p[0] == "i") store[key] = int.Parse(v, CultureInfo.InvariantCulture);
 					else if (p[0] == "f") store[key] = float.Parse(v, CultureInfo.InvariantCulture);
@@ -62,18 +61,16 @@ namespace UnityEngine
 					: Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
 				sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
 			}
-			string dir = Path.GetDirectoryName(Path.GetFullPath(filePath));
-			Directory.CreateDirectory(dir);
 			File.WriteAllText(filePath, sb.ToString(), new UTF8Encoding(false));
 		}
 
-		// Backslash, control characters and surrogates are written as \\ and \uXXXX, so any string round-trips.
+		// Backslash and control characters (tab, newline) are written as \\ and \uXXXX.
 		static string Escape(string s)
 		{
 			StringBuilder sb = new StringBuilder();
 			foreach (char c in s) {
 				if (c == '\\') sb.Append("\\\\");
-				else if (c < ' ' || char.IsSurrogate(c)) sb.Append("\\u").Append(((int)c).ToString("x4"));
+				else if (c < ' ') sb.Append("\\u").Append(((int)c).ToString("x4"));
 				else sb.Append(c);
 			}
 			return sb.ToString();

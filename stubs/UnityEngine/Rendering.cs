@@ -28,7 +28,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		internal Renderer owner;
 		public Texture mainTexture;
 	}
 
@@ -36,17 +35,12 @@ namespace UnityEngine
 	{
 		Material mat;
 		public int sortingOrder;
-		// Like Unity, each renderer gets its own material the first time .material is read.
+		// Made the first time it is read; only clones of a prefab read it.
 		public Material material {
 			get {
-				if (mat == null || mat.owner != this) {
-					Material m = new Material { owner = this };
-					if (mat != null) m.mainTexture = mat.mainTexture;
-					mat = m;
-				}
+				if (mat == null) mat = new Material();
 				return mat;
 			}
-			set { mat = value; }
 		}
 	}
 
@@ -99,19 +93,18 @@ namespace UnityEngine
 
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
+		public float time, value;
 		public Keyframe(float time, float value)
 		{
 			this.time = time;
 			this.value = value;
-			inTangent = 0;
-			outTangent = 0;
 		}
 	}
 
+	// Keeps its keys; nothing evaluates a curve here, so tangents are not kept.
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
+		readonly Keyframe[] keys;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
 		public int MoveKey(int index, Keyframe key)
@@ -120,22 +113,7 @@ namespace UnityEngine
 			return index;
 		}
 
-		// Both tangents become the mean of the slopes to the neighbouring keys.
-		public void SmoothTangents(int index, float weight)
-		{
-			float sum = 0;
-			int n = 0;
-			if (index > 0) { sum += Slope(keys[index - 1], keys[index]); n++; }
-			if (index < keys.Length - 1) { sum += Slope(keys[index], keys[index + 1]); n++; }
-			float t = n == 0 ? 0 : sum / n;
-			keys[index].inTangent = t;
-			keys[index].outTangent = t;
-		}
-
-		static float Slope(Keyframe a, Keyframe b)
-		{
-			return b.time == a.time ? 0 : (b.value - a.value) / (b.time - a.time);
-		}
+		public void SmoothTangents(int index, float weight) { }
 	}
 
 	public struct AnimatorStateInfo
@@ -153,26 +131,16 @@ namespace UnityEngine
 		public bool HasState(int layer, int stateID) { return true; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = state }; }
 
-		public static int StringToHash(string name)
-		{
-			unchecked {
-				int h = (int)2166136261;
-				foreach (char c in name) h = (h ^ c) * 16777619;
-				return h;
-			}
-		}
+		public static int StringToHash(string name) { return name.GetHashCode(); }
 	}
 
 	public class Collider : Component { }
 
-	public class AudioClip : Object { }
-
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool loop;
 		public bool mute;
-		// Clips have no length here: only a looping source stays playing until stopped.
+		// Plays nothing: only a looping source stays playing until stopped.
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = loop; }
 		public void Stop() { isPlaying = false; }

@@ -1,12 +1,11 @@
 // Stand-in for Unity's Transform and RectTransform: the parent/child tree and plain position,
 // rotation and scale values (world position = parent position + parent rotation * local position;
 // scale does not move children).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -55,8 +54,6 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulers) { localRotationV = localRotationV * Quaternion.Euler(eulers); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 	}
 
 	public class RectTransform : Transform { }
