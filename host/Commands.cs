@@ -26,16 +26,16 @@ public static class Commands
 		} else if (w[0] == "key" && w.Length == 2 && Enum.TryParse(w[1], true, out key)) {
 			Input.QueueKey(key);
 			EngineLoop.Frame();
-		} else if (w[0] == "pause" && w.Length == 1) {
+		} else if ((w[0] == "pause" || w[0] == "quit") && w.Length == 1) {
+			// Quitting is the player leaving: the phone sends what it sends on a pause, then the game is saved.
 			EngineLoop.SendApplicationPause(true);
 			EngineLoop.SendApplicationFocus(false);
+			if (w[0] == "quit") PlayerPrefs.Save();
 		} else if (w[0] == "resume" && w.Length == 1) {
 			EngineLoop.SendApplicationPause(false);
 			EngineLoop.SendApplicationFocus(true);
 		} else if (w[0] == "show" && w.Length == 1) {
 			Console.Write(Screen());
-		} else if (w[0] == "quit" && w.Length == 1) {
-			PlayerPrefs.Save();
 		} else {
 			Console.WriteLine(Usage);
 		}

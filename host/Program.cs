@@ -33,7 +33,7 @@ public static class Program
 			Console.WriteLine(Commands.Header());
 			if (line == "quit") return 0;
 		}
-		PlayerPrefs.Save();
+		Commands.Execute("quit");
 		return 0;
 	}
 }

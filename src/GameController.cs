@@ -366,13 +366,18 @@ public class GameController : MonoBehaviour {
 	}
 	
 	void OnApplicationFocus(bool pauseStatus){
-		// When focus comes back, offline earnings are calculated from the saved time.
+		// When focus comes back, offline earnings are calculated from the time saved when it left.
 		if(pauseStatus){
 			lastTimeInGame = God.gameStates.LoadState<DateTime>("lasttime_online");
 			if(lastTimeInGame == default(DateTime)) {
 				lastTimeInGame = System.DateTime.Now;
 			}else{
 				calculateRecollectMoney(lastTimeInGame);
+			}
+		}else{
+			God.gameStates.SaveState("lasttime_online", System.DateTime.Now);
+			if(collectTimeLevel > 0) {
+				Notifications.createNotificationRecollectionEnding(collectTimeLevel * 60);
 			}
 		}
 	}

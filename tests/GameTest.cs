@@ -22,11 +22,15 @@ public abstract class GameTest : IDisposable
 		SceneBuilder.Build(prefs);
 	}
 
-	// Saves and quits as the host does, then starts again on the same prefs file.
-	protected void Restart()
+	// Saves and quits as the host does, then starts again on the same prefs file, as if that many hours later.
+	protected void Restart(double hoursAway = 0)
 	{
 		Run("quit");
 		Assert.Empty(EngineLoop.Errors);
+		if (hoursAway > 0) {
+			God.gameStates.SaveState("lasttime_online", DateTime.Now.AddHours(-hoursAway));
+			PlayerPrefs.Save();
+		}
 		Start();
 	}
 

@@ -23,22 +23,26 @@ public class OfflineTests : GameTest
 		Assert.Equal(1, Game.collectTimeLevel);
 	}
 
-	// The time the save says the player was last seen (a level-up or a count of offline coins keeps it).
+	// The time the save says the player left (leaving the game, a level-up or a count of offline coins keeps it).
 	static void LastSeen(double hoursAgo)
 	{
 		God.gameStates.SaveState("lasttime_online", DateTime.Now.AddHours(-hoursAgo));
 	}
 
 	[Fact]
-	public void ComingBackPaysTheTimeAway()
+	public void ComingBackPaysTheTimeAwayNotTheTimePlayed()
 	{
 		StartWithAMerc(true);
+		// Half an hour played since the last save of the time, then an instant pause and resume.
 		LastSeen(0.5);
+		Run("pause", "resume");
+		Assert.True(Game.coinsToCollect < 1);
+
 		Run("pause");
-		Assert.Equal(0, Game.coinsToCollect);
+		LastSeen(0.5);
 		Run("resume");
 		double due = Game.coinsToCollect;
-		Assert.True(due > 0);
+		Assert.True(due > 1);
 
 		float coins = God.coins.Get();
 		Run("press UIHeader.collectCoins");
@@ -50,19 +54,16 @@ public class OfflineTests : GameTest
 	public void ARestartPaysTheTimeAwayUpToTheCollectTimeCap()
 	{
 		StartWithAMerc(false);
-		LastSeen(2);
-		Restart();
+		Restart(2);
 		Assert.Equal(0, Game.coinsToCollect);
 
 		BuyCollectTime();
-		LastSeen(2);
-		Restart();
+		Restart(2);
 		double capped = Game.coinsToCollect;
 		Assert.True(capped > 0);
 		Assert.True(God.instance.ui.uiGlobal.uiGame.uiHeader.coinsButton.gameObject.activeSelf);
 		Run("press UIHeader.collectCoins");
-		LastSeen(5);
-		Restart();
+		Restart(5);
 		Assert.Equal(capped, Game.coinsToCollect);
 	}
 }

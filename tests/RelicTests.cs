@@ -9,18 +9,18 @@ public class RelicTests : GameTest
 		get { return Game.prestigeController.PrestigeShards; }
 	}
 
-	void SavedShards(string shards, params int[] relics)
+	void SavedShards(string shards, int[] relics, double hoursAway = 0)
 	{
 		PlayerPrefs.SetInt("tutorialState", 23);
 		PlayerPrefs.SetString("shards", shards);
 		foreach (int id in relics) PlayerPrefs.SetInt("relic_" + id, 1);
-		Restart();
+		Restart(hoursAway);
 	}
 
 	[Fact]
 	public void ShardsBuyARelicThatIsShownAndUpgraded()
 	{
-		SavedShards("40");
+		SavedShards("40", new int[0]);
 		Run("press UIGame.ShowPanelReliquias", "press UIRelics.buyNewRelic");
 
 		Assert.Equal(30, Shards);
@@ -40,7 +40,7 @@ public class RelicTests : GameTest
 	[Fact]
 	public void TooFewShardsBuyAndUpgradeNothing()
 	{
-		SavedShards("5", 0);
+		SavedShards("5", new[] { 0 });
 		Run("press UIGame.ShowPanelReliquias", "press UIRelics.buyNewRelic", "press UIRelicBox#0.upgradeRelic");
 
 		Assert.Equal(5, Shards);
@@ -59,8 +59,7 @@ public class RelicTests : GameTest
 		PlayerPrefs.SetInt("level_merc1", 1);
 		PlayerPrefs.SetString("damage_merc1", "1");
 		PlayerPrefs.SetInt("collectTime", 1);
-		God.gameStates.SaveState("lasttime_online", DateTime.Now.AddHours(-2));
-		SavedShards("0", relics);
+		SavedShards("0", relics, 2);
 		double offline = Game.coinsToCollect;
 		foreach (PlayerController pc in Game.characters) pc.criticalChance = 100;
 		Run("wait 2", "tap 5", "wait 3", "press UIGame.ShowPanelHeroes");

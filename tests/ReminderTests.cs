@@ -1,7 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Job 20: the tutorial's start configures the push service, which sets the return reminders on the device.
+// Job 20: the tutorial's start configures the push service, which sets the return reminders on the device;
+// leaving the game with collect time bought sets the reminder that the collection is ending.
 public class ReminderTests : GameTest
 {
 	[Fact]
@@ -17,5 +18,21 @@ public class ReminderTests : GameTest
 		Assert.Equal(2 * 86400, first.seconds);
 		Assert.Equal(LocaleManager.getLiteral("notification_2day"), first.text);
 		Assert.NotEqual("notification_2day", first.text);
+	}
+
+	[Fact]
+	public void LeavingWithCollectTimeBoughtSetsTheCollectionEndingReminder()
+	{
+		PlayerPrefs.SetInt("tutorialState", 23);
+		Restart();
+		AndroidDevice.notifications.Clear();
+		Run("pause", "resume");
+		Assert.DoesNotContain(AndroidDevice.notifications, n => n.id == "notification_event_ending");
+
+		God.diamonds.awardCash(150, true);
+		Run("press UIGame.ShowPanelPerks", "press UIPerks.usePerk 0", "press UIGame.HidePanel", "pause");
+		AndroidDevice.Notification ending = AndroidDevice.notifications.Find(n => n.id == "notification_event_ending");
+		Assert.Equal(3600, ending.seconds);
+		Assert.Equal(LocaleManager.getLiteral("mercs_notification_desc"), ending.text);
 	}
 }
