@@ -355,6 +355,14 @@ public static class SceneBuilder
 			uiMercs.animsUnlocks5, uiMercs.animsUnlocks6, uiMercs.animsUnlocks7, uiMercs.animsUnlocks8, uiMercs.animsUnlocks9, uiMercs.animsUnlocks10 }) {
 			foreach (Animator a in badges) a.gameObject.SetActive(false);
 		}
+		// Each row's texts, images and buttons sit in its row object, so a hidden row hides them; the cover's text sits in the cover.
+		for (int i = 0; i < 3; i++) foreach (Component c in new Component[] { uiHeroes.heroNames[i], uiHeroes.heroLevels[i], uiHeroes.heroDamage[i],
+			uiHeroes.heroPortraits[i], uiHeroes.nextLevelDmg[i], uiHeroes.heroButtons[i] }) c.transform.SetParent(uiHeroes.heroGameobjects[i].transform, false);
+		for (int i = 0; i < 6; i++) foreach (Component c in new Component[] { uiHeroes.abilityButtons[i], uiHeroes.abilityNextDmg[i], uiHeroes.abilityNames[i],
+			uiHeroes.abilityLevels[i], uiHeroes.abilityCurrent[i] }) c.transform.SetParent(uiHeroes.abilityGameobjects[i].transform, false);
+		for (int i = 0; i < 10; i++) foreach (Component c in new Component[] { uiMercs.mercNames[i], uiMercs.mercDescriptions[i], uiMercs.mercLevels[i],
+			uiMercs.mercCosts[i], uiMercs.mercUpgrades[i], uiMercs.mercButtons[i], uiMercs.mercPortraits[i] }) c.transform.SetParent(uiMercs.mercGameobjects[i].transform, false);
+		uiHeroes.prestigeCoverText.transform.SetParent(uiHeroes.prestigeCover.transform, false);
 
 		EngineLoop.LoadScene(roots, new Type[] { typeof(God), typeof(GameUI), typeof(MercenaryControl), typeof(EnemyPool),
 			typeof(AmbientController), typeof(GameController), typeof(GenController) });

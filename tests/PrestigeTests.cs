@@ -30,6 +30,8 @@ public class PrestigeTests : GameTest
 		God.gameStates.SaveState("lasttime_online", DateTime.Now);
 		Restart();
 		God.coins.awardCash(500, true);
+		Run("press UIGame.ShowPanelHeroes");
+		string archer = God.instance.ui.uiGlobal.uiGame.uiHeroes.heroNames[1].text;
 
 		Assert.Equal("20", ShownShards());
 		Run("press UIPrestige.doPrestige");
@@ -41,6 +43,9 @@ public class PrestigeTests : GameTest
 		Assert.Equal(new[] { 1, 0, 0 }, Array.ConvertAll(Game.characters, c => c.level));
 		Assert.Equal(0, Game.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().levelMerc);
 		Assert.Equal(0, Game.abilitiesControl.abilities[0].level);
+		// The heroes panel shows no row of a hero the prestige locked.
+		Run("press UIGame.ShowPanelHeroes");
+		Assert.DoesNotContain(archer, Commands.Screen());
 
 		// The offline coins saved before the prestige do not come back at the next start.
 		Restart();
