@@ -542,6 +542,7 @@ public class GameController : MonoBehaviour {
 		}
 		
 		statsController.saveStats();
+		uiBarraSocial.UpdateData();
 	}
 	
  	public void resetLevel(){

@@ -161,7 +161,7 @@ public class UIFriends : MonoBehaviour
 			}
 		}
 
-		// Player scored no higher than any friend, so the player row goes last without a rank.
+		// Player scored no higher than any friend, so the player row goes last, ranked after them.
 		if (!playerAdded)
 		{
 			if(lastRank < rows.Count)
@@ -174,7 +174,7 @@ public class UIFriends : MonoBehaviour
 				newRow.transform.SetParent(container, false);
 				rows.Add(uiRow);
 			}
-			uiRow.Init(FacebookCore.GetInstance().me,-1);
+			uiRow.Init(FacebookCore.GetInstance().me,lastRank + 1);
 			newRow.SetActive(true);
 			playerAdded = true;
 		}

@@ -1,10 +1,14 @@
-// Stand-in for CloudScore, the client of the game's score server: the "server" is this process's memory.
+// Stand-in for CloudScore, the client of the game's score server: the "server" is this process's memory,
+// kept in the file the env CLOUDSCORE_FILE names (one "id<TAB>score" a line, read at start, written on each
+// post), so the ranking outlives a restart and players run one after another share it; unset: memory only.
 // It keeps the best score of every player id and answers the rankings computed from them.
-// Scores sent by the game are the local player's (FB.PlayerId); a test posts a friend's with PostScore.
+// Scores sent by the game are the local player's (FB.PlayerId); a friend's come from the friend's own run
+// through the file, or a test posts them with PostScore.
 // Names come from the Facebook stand-in. Callbacks are called at once.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Facebook;
 
@@ -14,6 +18,17 @@ public class CloudScore
 
 	// Best score per player id, in the order the ids first scored.
 	static readonly Dictionary<string, int> best = new Dictionary<string, int>();
+	static string file = Environment.GetEnvironmentVariable("CLOUDSCORE_FILE");
+
+	static CloudScore()
+	{
+		if (file != null && File.Exists(file)) {
+			foreach (string line in File.ReadAllLines(file)) {
+				string[] idScore = line.Split('\t');
+				best[idScore[0]] = int.Parse(idScore[1]);
+			}
+		}
+	}
 
 	// The player's Facebook friends that have scores, highest first, each with scores[0] and rank (1 = top).
 	// Built anew on every read: UIFriends.ShowFriendsPanel bumps the ranks of the rows it shifts down.
@@ -49,6 +64,9 @@ public class CloudScore
 		if (!best.TryGetValue(playerId, out old) || score > old) {
 			best[playerId] = score;
 		}
+		if (file != null) {
+			File.WriteAllLines(file, best.Select(e => e.Key + "\t" + e.Value));
+		}
 	}
 
 	public bool TryGetScore(string playerId, out int score)
@@ -56,10 +74,11 @@ public class CloudScore
 		return best.TryGetValue(playerId, out score);
 	}
 
-	// Forgets every score (for tests).
+	// Forgets every score and the file (for tests).
 	public static void Reset()
 	{
 		best.Clear();
+		file = null;
 	}
 
 	// count rows of the global ranking from position offset; userPercent is the local player's position

@@ -36,7 +36,7 @@ public class SocialTests : GameTest
 		Run("press UIGame.ShowFriends", "press UIFriends.ButtonLoginFacebok");
 		UIBoxFriend ann = Find<UIBoxFriend>(b => b.nombre.text == "Ann");
 		Assert.Equal("12", ann.points.text);
-		Assert.NotNull(Find<UIBoxFriend>(b => b.nombre.text == FB.PlayerName));
+		Assert.Equal("2", Find<UIBoxFriend>(b => b.nombre.text == FB.PlayerName).position.text);
 
 		// asking opens Facebook's dialog; back in the game, Ann's ask is listed
 		Run("press UIFriends.ButtonFacebookAskForDiamonds", "pause", "resume");
@@ -88,6 +88,7 @@ public class SocialTests : GameTest
 			face = Find<Enemy>(e => e.faceProfile != null);
 		}
 		Assert.Equal("Ann", face.faceProfile.name);
+		Assert.Equal("Ann" + LocaleManager.getLiteral("_in"), Game.uiBarraSocial.nameSliders.text);
 		for (int i = 0; i < 300 && face.faceProfile != null; i++) Run("tap");
 		Assert.Equal("Bob" + LocaleManager.getLiteral("_in"), Game.uiBarraSocial.nameSliders.text);
 	}

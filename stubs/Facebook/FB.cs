@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK for Unity 6.x (namespace Facebook: FB, FBResult, HttpMethod, FacebookDelegate).
 // There is no Facebook here: login succeeds as one local player (FB.PlayerId / FB.PlayerName, from the env
-// FB_USER_ID / FB_USER_NAME or "1000" / "Player"), who has no friends unless a test adds them (FB.AddFriend).
+// FB_USER_ID / FB_USER_NAME or "1000" / "Player"), whose friends come from the env FB_FRIENDS=id:name,id:name
+// (none if unset) and those a test adds (FB.AddFriend).
 // App requests are kept and come back: a request sent to friend X with data T is listed by /me/apprequests
 // as a request from X with data T. Graph calls answer JSON in the Graph API's shapes, computed from what is held.
 // Every callback is called at once.
@@ -49,6 +50,10 @@ namespace Facebook
 		{
 			// Profile pictures (https://graph.facebook.com/<id>/picture...) load as blank textures.
 			StandInServers.Register("graph.facebook.com", (url, form) => string.Empty);
+			foreach (string friend in (Environment.GetEnvironmentVariable("FB_FRIENDS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)) {
+				string[] idName = friend.Split(':', 2);
+				AddFriend(idName[0], idName[1]);
+			}
 		}
 
 		public static void AddFriend(string id, string name)
