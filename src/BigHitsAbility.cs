@@ -25,7 +25,7 @@ public class BigHitsAbility : Ability {
     {
         recalculatePower();
         // The shown value uses the current level, matching what startBighits applies.
-        return (calculatedDamage * (.5f + level /2)) + "% " + LocaleManager.getLiteral("_damage");
+        return (calculatedDamage * (.5f + level /2f)) + "% " + LocaleManager.getLiteral("_damage");
     }
 
     public override string getCurrentDamage()
@@ -37,7 +37,7 @@ public class BigHitsAbility : Ability {
 
         recalculatePower();
         // The current value uses level - 1, the level reached before the last upgrade.
-        return (calculatedDamage * (.5f + ((level-1) / 2))) + "% " + LocaleManager.getLiteral("_damage");
+        return (calculatedDamage * (.5f + ((level-1) / 2f))) + "% " + LocaleManager.getLiteral("_damage");
     }
 
     public void startBighits()
@@ -47,7 +47,7 @@ public class BigHitsAbility : Ability {
         timeStart = Time.time;
         // The amount is stored so endAbility subtracts exactly what was added, even if
         // powerModifier changes meanwhile.
-        appliedDamage = calculatedDamage * (.5f + level/2);
+        appliedDamage = calculatedDamage * (.5f + level/2f);
         for (int i = 0; i < characters.Count; i++)
         {
             characters[i].damagePercentage += appliedDamage;

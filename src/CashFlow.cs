@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// One balance (coins or diamonds), kept encrypted in PlayerPrefs under its key and loaded when
-/// it is created. Every change is kept; save also writes the prefs to disk at once.
+/// it is created. Every change is kept and shown in the header; save also writes the prefs to disk at once.
 /// </summary>
 public class CashFlow {
 
@@ -62,5 +62,6 @@ public class CashFlow {
 
 	void saveCash() {
 		PlayerPrefsEncrypted.SetString(key, balance.ToString("R", CultureInfo.InvariantCulture));
+		God.instance.ui.uiGlobal.uiGame.uiHeader.updateData();
 	}
 }

@@ -25,7 +25,7 @@ public class FlashbackAbility : Ability {
     public override string getNextDamage()
     {
         recalculatePower();
-        return (calculatedCoinM * (0.5f + level / 2)) + " " + LocaleManager.getLiteral("_coin_multiplier");
+        return (calculatedCoinM * (0.5f + level / 2f)) + " " + LocaleManager.getLiteral("_coin_multiplier");
     }
 
 
@@ -37,7 +37,7 @@ public class FlashbackAbility : Ability {
         }
 
         recalculatePower();
-        return (calculatedCoinM * (.5f + ((level - 1) / 2))) + " " + LocaleManager.getLiteral("_coin_multiplier");
+        return (calculatedCoinM * (.5f + ((level - 1) / 2f))) + " " + LocaleManager.getLiteral("_coin_multiplier");
     }
 
     public void startFlashback()
@@ -46,7 +46,7 @@ public class FlashbackAbility : Ability {
         calculateTimes();
         timeStart = Time.time;
         // Stored before it is added so endAbility can take back the same amount.
-        appliedcoinMultiplier = calculatedCoinM * (.5f + level / 2);
+        appliedcoinMultiplier = calculatedCoinM * (.5f + level / 2f);
         GameController.instance.worldGenerator.coinMultiplier += appliedcoinMultiplier;
         GameController.instance.worldGenerator.startBackwardsMode();
     }

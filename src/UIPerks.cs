@@ -51,6 +51,11 @@ public class UIPerks : MonoBehaviour {
 			price = 400;
 		}
 
+		// An active triple attack or fairy rush costs nothing and buys nothing.
+		if ((perkNum == 4 && GameController.instance.isTripleAtk) || (perkNum == 5 && GameController.instance.isFairyRush)) {
+			return;
+		}
+
 		// Everything below runs only when the spend succeeds. A failed spend changes nothing here.
 		God.diamonds.spendCash (price, delegate(bool success) {
 			if(success){
@@ -88,19 +93,11 @@ public class UIPerks : MonoBehaviour {
                         God.instance.ui.uiGlobal.uiGame.HidePanel ();
 						break;
 					case 4:
-						// Returning here skips the tutorial step, the sound and the refresh below,
-						// even though the spend callback has already reported success.
-						if(GameController.instance.isTripleAtk){
-							return;
-						}
                         Tracker.trackEvent("Perks", "Triple Attack", "Triple Attack", GameController.instance.Nivell);
                         GameController.instance.GoTripleAtk();
                         God.instance.ui.uiGlobal.uiGame.HidePanel ();
 						break;
 					case 5:
-						if(GameController.instance.isFairyRush){
-							return;
-						}
                         Tracker.trackEvent("Perks", "Fairies", "Fairies", GameController.instance.Nivell);
                         GameController.instance.GoFairyRush();
                         God.instance.ui.uiGlobal.uiGame.HidePanel ();

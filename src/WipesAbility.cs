@@ -9,6 +9,7 @@ public class WipesAbility : Ability {
     public float calculatedAttackSpeed = 150;
     public float attackSpeedMultiplier =150;
     private float appliedAttackSpeed;
+    private List<Mercenary> spedUpMercenaries = new List<Mercenary>();
 
 
     public void startWipes()
@@ -17,13 +18,14 @@ public class WipesAbility : Ability {
         calculateTimes();
         timeStart = Time.time;
         // Stored so endAbility removes the same amount.
-        appliedAttackSpeed = calculatedAttackSpeed * (.5f + level / 2);
+        appliedAttackSpeed = calculatedAttackSpeed * (.5f + level / 2f);
         for (int i = 0; i < mercenaries.Count; i++)
         {
             // Mercenaries at level 0 are skipped. effectWipes must be indexed the same way as
             // mercenaries.
             if (mercenaries[i].levelMerc > 0)
             {
+                spedUpMercenaries.Add(mercenaries[i]);
                 mercenaries[i].attackSpeedModifier += appliedAttackSpeed;
                 // Auto-attack is restarted so the new speed takes effect at once.
                 mercenaries[i].startAutoAttack();
@@ -35,7 +37,7 @@ public class WipesAbility : Ability {
     public override string getNextDamage()
     {
         recalculatePower();
-        return (calculatedAttackSpeed * (.5f + level /2)) + " " + LocaleManager.getLiteral("_attack_speed");
+        return (calculatedAttackSpeed * (.5f + level /2f)) + " " + LocaleManager.getLiteral("_attack_speed");
     }
 
     public override string getCurrentDamage()
@@ -46,16 +48,16 @@ public class WipesAbility : Ability {
         }
 
         recalculatePower();
-        return (calculatedAttackSpeed * (.5f + ((level-1) / 2))) + " " + LocaleManager.getLiteral("_attack_speed");
+        return (calculatedAttackSpeed * (.5f + ((level-1) / 2f))) + " " + LocaleManager.getLiteral("_attack_speed");
     }
 
     public override void endAbility()
     {
         for (int i = 0; i < mercenaries.Count; i++)
         {
-            // Uses the same level check as startWipes. A mercenary hired during the ability never
-            // received the bonus.
-            if (mercenaries[i].levelMerc > 0)
+            // Only the mercenaries startWipes sped up are slowed back; one hired during the ability
+            // never received the bonus.
+            if (spedUpMercenaries.Remove(mercenaries[i]))
             {
                 mercenaries[i].attackSpeedModifier -= appliedAttackSpeed;
                 // Restarted again so the normal speed takes effect.

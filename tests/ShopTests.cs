@@ -52,6 +52,11 @@ public class ShopTests : GameTest
 		Assert.Equal(350, God.diamonds.Get());
 		Assert.True(Game.isTripleAtk && Game.isFairyRush);
 		Assert.True(Game.effectsController.iconTripleAtk.activeSelf && Game.effectsController.iconFairyRush.activeSelf);
+		Assert.EndsWith("Diamonds 350", Commands.Header());
+
+		// Bought again while on, they cost nothing and give nothing.
+		Run("press UIGame.ShowPanelPerks", "press UIPerks.usePerk 4", "press UIPerks.usePerk 5");
+		Assert.Equal(350, God.diamonds.Get());
 	}
 
 	[Fact]

@@ -56,6 +56,28 @@ public class SkillTests : SavedGameTest
 	}
 
 	[Fact]
+	public void WipesSlowsBackOnlyTheMercsItSpedUpAndEachLevelAddsSpeed()
+	{
+		StartAt(80, 100000);
+		Run("press UIGame.ShowPanelHeroes", "press UIHeroes.levelUp 1", "press UIMercenary.levelUp 0");
+		Run("press UIHeroes.levelUpAbility 2", "press UIHeroes.levelUpAbility 2", "wait 1.1");
+		Mercenary squire = Game.mercenaryControl.mercenaries[0].GetComponent<Mercenary>();
+		Mercenary hiredDuring = Game.mercenaryControl.mercenaries[1].GetComponent<Mercenary>();
+		float speed = squire.attackSpeedModifier, own = hiredDuring.attackSpeedModifier;
+
+		Run("press UISkills.goMercs", "wait 1.5");
+		float atLevel2 = squire.attackSpeedModifier - speed;
+		Run("press UIMercenary.levelUp 1", "wait " + Skills.abilities[2].duration);
+		Assert.Equal(speed, squire.attackSpeedModifier);
+		Assert.Equal(own, hiredDuring.attackSpeedModifier);
+
+		Run("press UIHeroes.levelUpAbility 2");
+		Skills.endCooldowns();
+		Run("wait 1.1", "press UISkills.goMercs", "wait 1.5");
+		Assert.True(squire.attackSpeedModifier - speed > atLevel2);
+	}
+
+	[Fact]
 	public void SkillStartsOnlyWhenLevelledPaidAndItsHeroHired()
 	{
 		StartAt(80, 500);
