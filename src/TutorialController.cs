@@ -342,7 +342,8 @@ public class TutorialController : MonoBehaviour{
 			uiTutorial.hideBGDiamonds ();
 			uiTutorial.hideTutorialText ();
 			e = GameController.instance.enemyPool.giveMeEnemy();
-			GameController.instance.enemyPool.killEnemy (e.gameObject, e.amIBoss);
+			if (e == null) GameController.instance.enemyPool.killNext ();
+			else GameController.instance.enemyPool.killEnemy (e.gameObject, e.amIBoss);
 			buttonPanels[3].interactable = false;
 			textTutorial = LocaleManager.getLiteral("tutorial_5_0");
 			isSpawning = 13;

@@ -33,7 +33,13 @@ public class TutorialTests : GameTest
 		Step(10, "tutorial_3_1", "press UIGame.ShowPanelPerks");
 		Shows("tutorial_3_2");
 		Assert.Equal(150f, God.diamonds.Get());
+		// Every enemy but wall 10 is set back out of reach: the kill perk takes the wall, and the step after it waits for the next.
+		GameObject wall = Game.enemyPool.giveMeEnemy().gameObject;
+		foreach (GameObject go in Game.enemyPool.enemyPool) {
+			if (go != wall) go.transform.position += new Vector3(0, 0, 2 * Game.enemyPool.attackDistance);
+		}
 		Run("press UIPerks.usePerk 3");
+		Assert.Equal(14, Game.tutorialController.tutorialState);
 		Assert.Equal(50f, God.diamonds.Get());
 		Step(13, "tutorial_5_0", "press Fairy.ThrowReward", "press UIVideo.HideVideo");
 		Step(20, "tutorial_6_0", "tap 30");
