@@ -107,6 +107,9 @@ public class AbilitiesController : MonoBehaviour {
 	public void endCooldowns(){
 		for (int a = 0; a < abilities.Length; a++) {
 			abilities [a].remainingCooldown = 0;
+			// Saved with no start time, so a restart does not bring the cooldown back.
+			abilities [a].lastTimeStart = default(DateTime);
+			abilities [a].saveAbility (a);
 		}		
 	}
 
@@ -120,8 +123,7 @@ public class AbilitiesController : MonoBehaviour {
 	}
 
 	public void endAllAbilities(){
-		// Loops only over the first five slots, so slot 5 (METAMORPH) is not ended here.
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < abilities.Length; i++) {
 			if (abilities[i].isActive){
 				abilities[i].endAbility();
 				endAbility(i);

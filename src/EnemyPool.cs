@@ -301,7 +301,7 @@ public class EnemyPool : MonoBehaviour {
 			  }
 	
 		      // Each hit on a fairy gives one coin. After 50 hits the fairy is erased rather than
-		      // killed, so no kill rewards are paid.
+		      // killed, so no kill rewards are paid and the hit goes to no other enemy.
 		      if(enemyPool[getClosestEnemyArrPos()].GetComponent<Enemy>().amIFairy)
 			  {
 				
@@ -314,10 +314,9 @@ public class EnemyPool : MonoBehaviour {
 				if(enemyPool[getClosestEnemyArrPos()].GetComponent<Enemy>().hitCount >= 50)
 				{
 					eraseEnemy(enemyPool[getClosestEnemyArrPos()]);
+					return;
 				}
 			  }
-	          // This still runs after eraseEnemy, so it uses whatever enemy is closest once the
-	          // fairy has been removed.
 	          enemyPool[getClosestEnemyArrPos()].GetComponent<Enemy>().removeHp(damage,isCrit);
             }else{
               // Removes a destroyed entry that is still listed, so it does not block targeting.

@@ -524,6 +524,7 @@ public class GameController : MonoBehaviour {
 
 		nivellActual = 0;
 		waveNow = 0;
+		increasedHeader = 1;
 		enemyPool.updateEnemyHp();
 		
 		God.instance.ui.uiGlobal.uiGame.uiHeader.nextLevel();

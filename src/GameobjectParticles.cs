@@ -20,8 +20,7 @@ public class GameobjectParticles : MonoBehaviour {
 
         partSystem.GetParticles(parts);
 
-        // Copies are created but never removed, so spares keep their last transform when fewer
-        // particles are alive.
+        // Copies are created but never removed; spares are hidden while fewer particles are alive.
         while (gobjects.Count < parts.Length)
         {
             GameObject g = Instantiate(gameobj, Vector3.zero, Quaternion.identity) as GameObject;
@@ -34,11 +33,16 @@ public class GameobjectParticles : MonoBehaviour {
 
         for (int i = 0; i < parts.Length; i++)
         {
+            gobjects[i].SetActive(true);
             gobjects[i].transform.localPosition = parts[i].position;
             gobjects[i].transform.localRotation = Quaternion.AngleAxis(parts[i].rotation, Vector3.up);
             gobjects[i].transform.localScale = new Vector3(parts[i].size, parts[i].size, parts[i].size);
             // Transparent colour hides the particle so only the copy shows.
             parts[i].color = new Color32(0, 0, 0, 0);
+        }
+        for (int i = parts.Length; i < gobjects.Count; i++)
+        {
+            gobjects[i].SetActive(false);
         }
 
         partSystem.SetParticles(parts, parts.Length);

@@ -299,6 +299,7 @@ public class GenController : MonoBehaviour
                 foreach (GameObject obj in flashbackBlocks)
                 {
                     obj.SetActive(false);
+                    Destroy(obj);
                 }
                 foreach (GameObject obj in listBlocks)
                 {

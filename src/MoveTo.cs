@@ -57,6 +57,8 @@ public class MoveTo : MonoBehaviour
             {
                 if (animator != null)
                     animator.Play("Death");
+                // Stops this Update so the delayed kill starts once; the coroutine still runs.
+                enabled = false;
                 StartCoroutine(killEnemy(gameObject, 0.5f));
                 return;
             }
@@ -108,7 +110,7 @@ public class MoveTo : MonoBehaviour
 
         if (lookFront)
         {
-            transform.rotation = Quaternion.Euler(look_at_target);
+            transform.rotation = Quaternion.LookRotation(look_at_target);
         }
     }
 

@@ -95,7 +95,7 @@ public class PlayerProgression : MonoBehaviour
 	
 	public double getNextLevelHeroCost(int levelToRaise)
 	{
-        double cash = levelToRaise * levelToRaise * levelToRaise * 25;
+        double cash = (double)levelToRaise * levelToRaise * levelToRaise * 25;
 		return cash;
 	}
 
@@ -105,7 +105,7 @@ public class PlayerProgression : MonoBehaviour
     public double doLevel(int levelToRaise)
     {
         double xpReq = levelToRaise * levelToRaise * 10;
-        double cash = levelToRaise * levelToRaise * levelToRaise * 25;
+        double cash = (double)levelToRaise * levelToRaise * levelToRaise * 25;
         if(God.coins.spendCash((float)cash))
         {
             God.instance.ui.uiGlobal.uiGame.uiHeader.updateData();

@@ -37,11 +37,12 @@ public class PrestigeController : MonoBehaviour
     }
 
     /// <summary>
-    /// relicNum is the index into relicsCost, which is the count of relics already owned.
+    /// relicNum is the index into relicsCost, which is the count of relics already owned; past its
+    /// last price nothing more is sold.
     /// </summary>
     public bool buyNewRelic(int relicNum)
     {
-        if(relicsCost[relicNum] > prestigeShards)
+        if(relicNum >= relicsCost.Length || relicsCost[relicNum] > prestigeShards)
             return false;
 
         return spendShards(relicsCost[relicNum]);

@@ -19,14 +19,14 @@ public class SkyboxController : MonoBehaviour {
     {
         if (hasToLerp)
         {
-            sky1.color = Color.Lerp(Color.white, new Color(255, 255, 255, 0), (Time.time - timeActual) / 2);
-
             if (!hasStoppedTransition)
             {
                 timeActual = Time.time;
                 Invoke("stopTransition", 2f);
                 hasStoppedTransition = true;
             }
+
+            sky1.color = Color.Lerp(Color.white, new Color(1, 1, 1, 0), (Time.time - timeActual) / 2);
         }
 	}
 

@@ -47,4 +47,18 @@ public class FairyTests : GameTest
 		Assert.Equal(40, God.diamonds.Get());
 		Assert.True(Game.IsTingle);
 	}
+
+	[Fact]
+	public void TheFiftiethHitOnAFairyErasesItAndHitsNoOtherEnemy()
+	{
+		Run("wait 5");
+		Enemy fairy = Game.enemyPool.giveMeEnemy();
+		Game.enemyPool.enemyPool.RemoveAll(e => e != fairy.gameObject);
+		fairy.amIFairy = true;
+		fairy.hitCount = 49;
+		Run("tap");
+		Assert.Empty(Game.enemyPool.enemyPool);
+		Run("wait 0.2");
+		Assert.True(fairy == null);
+	}
 }

@@ -44,6 +44,13 @@ public class HeroTests : SavedGameTest
 		Assert.Equal(1, Game.characters[0].damage);
 		Assert.Equal("200", Panel.nextLevelCosts[0].text);
 		Assert.Equal((Color)new Color32(100, 0, 0, 255), Panel.nextLevelCosts[0].color);
+
+		// Level 442 costs 442^3 * 25 = 2158772200, past an int's range.
+		PlayerPrefs.SetInt("level_Player0", 441);
+		Restart();
+		Run("press UIGame.ShowPanelHeroes", "press UIHeroes.levelUp 0");
+		Assert.Equal(199, God.coins.Get());
+		Assert.Equal(441, Game.characters[0].level);
 	}
 
 	[Fact]

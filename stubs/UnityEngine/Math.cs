@@ -68,6 +68,15 @@ namespace UnityEngine
 		}
 		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 
+		// Turns z onto forward with y kept up: the pitch from the height, the yaw from x and z.
+		public static Quaternion LookRotation(Vector3 forward)
+		{
+			if (forward.magnitude < 1e-5f) return identity;
+			double pitch = -Math.Atan2(forward.y, Math.Sqrt(forward.x * forward.x + forward.z * forward.z));
+			double yaw = Math.Atan2(forward.x, forward.z);
+			return Euler((float)(pitch * 180.0 / Math.PI), (float)(yaw * 180.0 / Math.PI), 0);
+		}
+
 		public Vector3 eulerAngles {
 			get {
 				double sx = 2.0 * (w * x - y * z);
