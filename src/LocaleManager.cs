@@ -72,6 +72,8 @@ public class LocaleManager {
             decimal_separator = ",";
             isSimbolic = true;
             string loc = "cs"; //simplified
+#if UNITY_ANDROID && !UNITY_EDITOR
+            // Only an Android device answers the Java bridge; elsewhere simplified stays.
             AndroidJavaClass cls_Locale = new AndroidJavaClass("java/util/Locale");
             AndroidJavaObject locale = cls_Locale.CallStatic<AndroidJavaObject>("getDefault");
             string language = locale.Call<string>("getLanguage");
@@ -83,6 +85,7 @@ public class LocaleManager {
             {
                 loc = "ct";
             }
+#endif
             loadLocale(loc);
         } else if (Application.systemLanguage == SystemLanguage.Japanese) {
             mile_separator = ".";

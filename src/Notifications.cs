@@ -26,7 +26,7 @@ public class Notifications : MonoBehaviour {
     }
     public static void createNotificationRecollectionEnding(int minutesLeft)
     {
-        createNotification("mercs_notification_title", "mercs_notification_desc", GameController.instance.collectTimeLevel * 3600, "notification_event_ending");
+        createNotification("mercs_notification_title", "mercs_notification_desc", minutesLeft * 60, "notification_event_ending");
     }
     static void checkConnection() {
         int dayInSeconds = 86400;

@@ -58,7 +58,8 @@ public class TutorialController : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// Music and sound flags are read before the wipe below, so cases 0 and 1 can write them back.
+	/// Music and sound flags are read before the wipe below, so cases 0 and 1 (or the skip) can write
+	/// them back.
 	/// </summary>
 	public void loadTutorialState(){
 		isMusicActive = PlayerPrefs.GetInt ("musicActive", 1) == 1;
@@ -73,6 +74,9 @@ public class TutorialController : MonoBehaviour{
 		// Skipping the tutorial jumps to the last wait state. That state unlocks the full UI once
 		// wall 20 appears.
 		if (GameController.instance.tutorialOff) {
+			// Cases 0 and 1 do not run, so the audio settings are written back here.
+			PlayerPrefs.SetInt("musicActive", isMusicActive ? 1 : 0);
+			PlayerPrefs.SetInt("soundActive", isSoundActive ? 1 : 0);
 			textTutorial = LocaleManager.getLiteral ("tutorial_10_0");
 			isSpawning = 20;
 			tutorialState = 22;

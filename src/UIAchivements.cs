@@ -19,6 +19,8 @@ public class UIAchivements : MonoBehaviour
     public ScrollRect scrollFletxes;
 
     private List<GameObject> achiBoxes;
+    // When the arrows go back to idle; 0 when nothing is pending.
+    private float idleFletxaTime;
 
     /// <summary>
     /// Resumes time only when the options popup isn't open, so closing this over it leaves the game
@@ -58,8 +60,8 @@ public class UIAchivements : MonoBehaviour
             fletxaTop.gameObject.SetActive(false);
             return;
         }
-        CancelInvoke("backToIdleFletxa");
-        Invoke("backToIdleFletxa", 2);
+        // The list pauses the game, so the timer runs on unscaled time.
+        idleFletxaTime = Time.unscaledTime + 2;
         if (fletxaTop.gameObject.activeSelf)
         {
             if (!fletxaTop.GetCurrentAnimatorStateInfo(0).IsName("minifletxa"))
@@ -75,6 +77,15 @@ public class UIAchivements : MonoBehaviour
             {
                 fletxaBoT.Play("minifletxa", 0, 0f);
             }
+        }
+    }
+
+    void Update()
+    {
+        if (idleFletxaTime > 0 && Time.unscaledTime >= idleFletxaTime)
+        {
+            idleFletxaTime = 0;
+            backToIdleFletxa();
         }
     }
 

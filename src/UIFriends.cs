@@ -97,8 +97,7 @@ public class UIFriends : MonoBehaviour
 
 		int lastRank = 0;
 
-		// Captured before the sync below, so a higher stored social-network score raises
-		// RankingPoints but this pass still ranks with the older local value.
+		// Taken again after the sync below when a higher stored social-network score is adopted.
 		int myPoints = (int)GameController.instance.RankingPoints;
 
 		if (FacebookCore.GetInstance() != null && FacebookCore.GetInstance().me != null)
@@ -108,6 +107,7 @@ public class UIFriends : MonoBehaviour
 			  if (FacebookCore.GetInstance().me.scores.ContainsKey (0) && FacebookCore.GetInstance().me.scores [0] != null && float.Parse (FacebookCore.GetInstance().me.scores [0]) > myPoints)
 			  {
 				  GameController.instance.RankingPoints = float.Parse (FacebookCore.GetInstance().me.scores [0]);
+				  myPoints = (int)GameController.instance.RankingPoints;
 				  GameServicesBase.sendScore((int)GameController.instance.RankingPoints, "YOUR_LEADERBOARD_ID");
 			  }else{
 				  FacebookCore.GetInstance().me.scores[0] = myPoints + "";
@@ -139,8 +139,8 @@ public class UIFriends : MonoBehaviour
 				playerAdded = true;
 			}
 
-			// Once the player row is placed, each friend shifts down one row and its rank is
-			// incremented, e.g. friend at index 2 lands in row 3.
+			// Once the player row is placed, each friend shifts down one row and shows its rank plus
+			// one, e.g. friend at index 2 lands in row 3.
 			if(lastRank < CloudScore.m_FriendScores.Count)
 			{
 				int _row = playerAdded ? lastRank+1 : lastRank;
@@ -155,8 +155,7 @@ public class UIFriends : MonoBehaviour
 					newRow.transform.SetParent(container, false);
 					rows.Add(uiRow);
 				}
-				if(playerAdded) f.rank ++;
-				uiRow.Init(f, -1);
+				uiRow.Init(f, playerAdded ? f.rank + 1 : -1);
 				newRow.SetActive(true);
 			}
 		}

@@ -29,6 +29,8 @@ public class UIRankingGlobal : MonoBehaviour {
         // Undoes the pause and animator state set by ShowFriends or animOut. Rows are hidden
         // rather than destroyed so the next load can reuse them.
         animFriends.enabled = true;
+        // A first opening closed before its pause would pause the game behind the hidden popup.
+        CancelInvoke("animOut");
         Time.timeScale = 1f;
         base.gameObject.SetActive(false);
         animFriends.Play("idle");

@@ -78,6 +78,7 @@ public class UISkills : MonoBehaviour
             GameController.instance.tutorialController.tutorialState < 18)//antes del Bighits dejamos activo--solo el outrun--
         {
             if (GameController.instance.abilitiesControl.isAbilityActive() == false &&
+                GameController.instance.abilitiesControl.abilities[0].isAvailable &&
                 GameController.instance.abilitiesControl.abilities[0].level > 0)//outrun activable
             {
                 buttonsSkills[0].interactable = true;
@@ -106,6 +107,8 @@ public class UISkills : MonoBehaviour
             }
             else//outrun cooldown
             {
+                titleButtons[0].gameObject.SetActive(true);
+                infoButtons[0].gameObject.SetActive(true);
                 titleButtons[0].text = LocaleTextReplacer.textFormater(LocaleManager.getLiteral("_cooldown"), LocaleTextReplacer.TextFormat.Capitalize);
                 infoButtons[0].text = Utils.formatLongTime(GameController.instance.abilitiesControl.abilities[0].remainingCooldown);
                 // An overdue cooldown shows "0" here, but the main loop shows "00:00".

@@ -31,7 +31,7 @@ public class CloudScore
 	}
 
 	// The player's Facebook friends that have scores, highest first, each with scores[0] and rank (1 = top).
-	// Built anew on every read: UIFriends.ShowFriendsPanel bumps the ranks of the rows it shifts down.
+	// Built anew on every read.
 	// Friends are known only while logged in to Facebook.
 	public static List<FBprofile> m_FriendScores {
 		get {

@@ -51,4 +51,17 @@ public class AchievementTests : GameTest
 		Assert.Equal(10, Game.statsController.shardsCollected);
 		Assert.True(Game.achivementController.achivements[7].isRewardAvailable);
 	}
+
+	[Fact]
+	public void ScrollingTheOpenListBringsItsArrowsBackAfterTwoSeconds()
+	{
+		PlayerPrefs.SetInt("tutorialState", 23);
+		PlayerPrefs.SetInt("level", 10);
+		Restart();
+		Run("press UIAchivements.ShowAchis", "press UIAchivements.onScroll");
+		UIAchivements list = God.instance.ui.uiPopups.uiAchivements;
+		Assert.True(list.fletxaBoT.GetCurrentAnimatorStateInfo(0).IsName("minifletxa"));
+		Run("wait 2.5");
+		Assert.True(list.fletxaBoT.GetCurrentAnimatorStateInfo(0).IsName("appear"));
+	}
 }

@@ -62,4 +62,15 @@ public class TutorialTests : GameTest
 		Assert.Equal(0f, God.coins.Get());
 		Assert.True(God.instance.ui.uiPopups.uiOptions.musicCross.activeSelf);
 	}
+
+	[Fact]
+	public void OutrunCoolingDownInTheTutorialIsLockedAndShowsItsCooldown()
+	{
+		Step(2, "tutorial_0_2", "press UIGame.ShowPanelHeroes", "press UIHeroes.levelUp 0");
+		Step(4, "tutorial_1_0", "press UIGame.ShowPanelHeroes", "press UIHeroes.levelUpAbility 0", "wait 1.1", "press UISkills.goOutrun", "wait 12");
+		UISkills bar = Game.abilitiesControl.skillsUi;
+		Assert.False(Game.abilitiesControl.abilities[0].isActive);
+		Assert.False(bar.buttonsSkills[0].interactable);
+		Assert.Contains("infoButtons[0]: 04:5", Commands.Screen());
+	}
 }

@@ -466,10 +466,11 @@ namespace UnityEngine
 	public static class Time
 	{
 		static readonly Stopwatch watch = Stopwatch.StartNew();
-		internal static double timeD, levelLoadTime;
+		internal static double timeD, levelLoadTime, unscaledTimeD;
 
 		public static float time { get { return (float)timeD; } }
 		public static float deltaTime { get; private set; }
+		public static float unscaledTime { get { return (float)unscaledTimeD; } }
 		public static float timeScale { get; set; } = 1f;
 		public static float realtimeSinceStartup { get { return (float)watch.Elapsed.TotalSeconds; } }
 		public static float timeSinceLevelLoad { get { return (float)(timeD - levelLoadTime); } }
@@ -478,11 +479,13 @@ namespace UnityEngine
 		{
 			deltaTime = unscaled * timeScale;
 			timeD += deltaTime;
+			unscaledTimeD += unscaled;
 		}
 
 		internal static void Reset()
 		{
 			timeD = 0;
+			unscaledTimeD = 0;
 			levelLoadTime = 0;
 			deltaTime = 0;
 			timeScale = 1f;
