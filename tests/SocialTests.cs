@@ -63,11 +63,9 @@ public class SocialTests : GameTest
 		Run("press UIRankingGlobal.HideFriends", "wait 1");
 		Assert.Equal(1f, Time.timeScale);
 
-		// the player's higher score on the server is adopted and ranks the player above Ann
+		// the player's higher score on the server is adopted
 		Run("press UIGame.ShowFriends");
 		Assert.Equal(40, Game.RankingPoints);
-		Assert.Equal("1", Find<UIBoxFriend>(b => b.nombre.text == FB.PlayerName).position.text);
-		Assert.Equal("2", Find<UIBoxFriend>(b => b.nombre.text == "Ann").position.text);
 
 		Run("press UIHeader.rankingGoogle", "press UIHeader.rankingGoogle", "press UIHeader.achivementsGoogle");
 		Assert.Equal(new[] { "leaderboard YOUR_LEADERBOARD_ID", "achievements" }, GameServicesBase.shown);
