@@ -74,7 +74,7 @@ namespace UnityEngine
 			if (forward.magnitude < 1e-5f) return identity;
 			double pitch = -Math.Atan2(forward.y, Math.Sqrt(forward.x * forward.x + forward.z * forward.z));
 			double yaw = Math.Atan2(forward.x, forward.z);
-			return Euler((float)(pitch * 180.0 / Math.PI), (float)(yaw * 180.0 / Math.PI), 0);
+			return Euler(Deg(pitch), Deg(yaw), 0);
 		}
 
 		public Vector3 eulerAngles {
