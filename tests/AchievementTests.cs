@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 12: play raises the counters of Data/Achivements; a reached tier alerts, is listed and pays once.
+// Play raises the counters of Data/Achivements; a reached tier alerts, is listed and pays once.
 public class AchievementTests : GameTest
 {
 	[Fact]

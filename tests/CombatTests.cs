@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 2: taps hit the closest enemy, damage numbers (crits too) show; a kill drops coins that reach the
+// Taps hit the closest enemy, damage numbers (crits too) show; a kill drops coins that reach the
 // header; taps and kills are counted.
 public class CombatTests : GameTest
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 10: each diamond pack reaches the billing stand-in, which answers unpaid; only a paid purchase awards diamonds.
+// Each diamond pack reaches the billing stand-in, which answers unpaid; only a paid purchase awards diamonds.
 public class DiamondPackTests : GameTest
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 16: a fairy every 120 s after the tutorial; its prize is paid once its video is watched.
+// A fairy every 120 s after the tutorial; its prize is paid once its video is watched.
 public class FairyTests : GameTest
 {
 	public FairyTests()

@@ -13,7 +13,7 @@ public abstract class SavedGameTest : GameTest
 	}
 }
 
-// Job 4: levelling heroes from the heroes panel spends coins and raises level and damage; heroes unlock at their levels.
+// Levelling heroes from the heroes panel spends coins and raises level and damage; heroes unlock at their levels.
 public class HeroTests : SavedGameTest
 {
 	static UIHeroes Panel {

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Job 17: texts come from locales/locales: English on an English system, else Spanish.
+// Texts come from locales/locales: English on an English system, else Spanish.
 // LocaleManager keeps its language for the process, so each start here forgets it first.
 public class LanguageTests : GameTest
 {

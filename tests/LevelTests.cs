@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 3: waves move the world on, the boss comes with its timer; a kill gives the next level, ranking points
+// Waves move the world on, the boss comes with its timer; a kill gives the next level, ranking points
 // and a score sent; a boss that outlasts its time leaves and waits until bosses are switched back on.
 public class LevelTests : GameTest
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 6: mercenaries are hired and levelled with coins, attack on their own, and their unlocks
+// Mercenaries are hired and levelled with coins, attack on their own, and their unlocks
 // (Data/MercUnlocks) apply at their levels; a restart keeps them, a prestige hides them.
 public class MercTests : GameTest
 {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 11: with collect time bought and a merc hired, time away earns coins up to the collect-time cap;
+// With collect time bought and a merc hired, time away earns coins up to the collect-time cap;
 // coming back (resume) or a restart counts them and UIHeader.collectCoins pays them.
 public class OfflineTests : GameTest
 {

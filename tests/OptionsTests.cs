@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 14: options pause, switch music and sound (kept), open addresses, shop and credits; Escape and Menu.
+// Options pause, switch music and sound (kept), open addresses, shop and credits; Escape and Menu.
 public class OptionsTests : GameTest
 {
 	static UIPopups Popups { get { return God.instance.ui.uiPopups; } }

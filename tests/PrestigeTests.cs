@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 7: UIPrestige shows the shards a prestige pays; doPrestige resets the run, pays them and counts it.
+// UIPrestige shows the shards a prestige pays; doPrestige resets the run, pays them and counts it.
 public class PrestigeTests : GameTest
 {
 	// A saved run past the tutorial at level 20, where a prestige pays round(0.05 * 20 * 20) = 20 shards.

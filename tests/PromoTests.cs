@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 19: at start the promo server's banner shows; OK opens its address, both buttons close it; it is not shown again.
+// At start the promo server's banner shows; OK opens its address, both buttons close it; it is not shown again.
 public class PromoTests : GameTest
 {
 	public PromoTests()

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 8: shards buy a relic from Data/Relics, shown by UIRelicReward; UIRelicBox upgrades it; its bonus reaches what it names.
+// Shards buy a relic from Data/Relics, shown by UIRelicReward; UIRelicBox upgrades it; its bonus reaches what it names.
 public class RelicTests : GameTest
 {
 	static double Shards {

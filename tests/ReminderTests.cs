@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 20: the tutorial's start configures the push service, which sets the return reminders on the device;
+// The tutorial's start configures the push service, which sets the return reminders on the device;
 // leaving the game with collect time bought sets the reminder that the collection is ending.
 public class ReminderTests : GameTest
 {

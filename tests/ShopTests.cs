@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 9: the perks shop spends diamonds once and the perk acts; too few diamonds buys nothing.
+// The perks shop spends diamonds once and the perk acts; too few diamonds buys nothing.
 public class ShopTests : GameTest
 {
 	// Past the tutorial, holding these diamonds, with the perks panel open.

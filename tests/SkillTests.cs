@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 5: skills are levelled from the heroes panel; each skill button starts its skill only when it is
+// Skills are levelled from the heroes panel; each skill button starts its skill only when it is
 // available; it acts for its duration, its bonus is then removed, and it cools down.
 public class SkillTests : SavedGameTest
 {

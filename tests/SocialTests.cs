@@ -2,7 +2,7 @@ using Facebook;
 using UnityEngine;
 using Xunit;
 
-// Job 18: Facebook friends and their diamond requests, the global ranking, the game services, the rival.
+// Facebook friends and their diamond requests, the global ranking, the game services, the rival.
 public class SocialTests : GameTest
 {
 	public SocialTests()

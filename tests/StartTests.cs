@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1: the scene wakes, a fresh save starts the tutorial, and a restart continues the saved game.
+// The scene wakes, a fresh save starts the tutorial, and a restart continues the saved game.
 public class StartTests : GameTest
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 13: UIStats.ShowStats shows the counted figures, saved at each wave and kept across a restart.
+// UIStats.ShowStats shows the counted figures, saved at each wave and kept across a restart.
 public class StatsTests : GameTest
 {
 	static string ShownStats()
@@ -27,7 +27,7 @@ public class StatsTests : GameTest
 		Assert.Equal(shown, ShownStats());
 	}
 
-	// Each merc's own damage is divided by its attack time (the slip divided the running total).
+	// Each merc's own damage is divided by its attack time.
 	[Fact]
 	public void MercDpsDoesNotDependOnTheMercsOrder()
 	{

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 15: on a fresh save each step shows its text and moves on when the player does what it asks.
+// On a fresh save each step shows its text and moves on when the player does what it asks.
 // Only the end is saved: a restart mid-tutorial starts over.
 public class TutorialTests : GameTest
 {
