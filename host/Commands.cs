@@ -13,28 +13,28 @@ public static class Commands
 	const string Usage = "commands: tap [n] | press Type[#i].method [args] | wait seconds | key Escape|Menu | pause | resume | show | quit";
 
 	public static void Execute(string line) {
-		string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 		int n = 1;
 		float seconds;
 		KeyCode key;
-		if (w[0] == "tap" && (w.Length == 1 || (w.Length == 2 && int.TryParse(w[1], out n)))) {
+		if (words[0] == "tap" && (words.Length == 1 || (words.Length == 2 && int.TryParse(words[1], out n)))) {
 			Tap(n);
-		} else if (w[0] == "press" && w.Length >= 2) {
-			Press(w[1], w.AsSpan(2).ToArray());
-		} else if (w[0] == "wait" && w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+		} else if (words[0] == "press" && words.Length >= 2) {
+			Press(words[1], words.AsSpan(2).ToArray());
+		} else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
 			EngineLoop.RunSeconds(seconds);
-		} else if (w[0] == "key" && w.Length == 2 && Enum.TryParse(w[1], true, out key)) {
+		} else if (words[0] == "key" && words.Length == 2 && Enum.TryParse(words[1], true, out key)) {
 			Input.QueueKey(key);
 			EngineLoop.Frame();
-		} else if ((w[0] == "pause" || w[0] == "quit") && w.Length == 1) {
+		} else if ((words[0] == "pause" || words[0] == "quit") && words.Length == 1) {
 			// Quitting is the player leaving: the phone sends what it sends on a pause, then the game is saved.
 			EngineLoop.SendApplicationPause(true);
 			EngineLoop.SendApplicationFocus(false);
-			if (w[0] == "quit") PlayerPrefs.Save();
-		} else if (w[0] == "resume" && w.Length == 1) {
+			if (words[0] == "quit") PlayerPrefs.Save();
+		} else if (words[0] == "resume" && words.Length == 1) {
 			EngineLoop.SendApplicationPause(false);
 			EngineLoop.SendApplicationFocus(true);
-		} else if (w[0] == "show" && w.Length == 1) {
+		} else if (words[0] == "show" && words.Length == 1) {
 			Console.Write(Screen());
 		} else {
 			Console.WriteLine(Usage);
@@ -92,9 +92,9 @@ public static class Commands
 			Console.WriteLine("no " + typeName + "#" + index + " in the scene (" + found.Count + " found)");
 			return;
 		}
-		MonoBehaviour target0 = found[index];
+		MonoBehaviour receiver = found[index];
 		MethodInfo method = null;
-		foreach (MethodInfo m in target0.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)) {
+		foreach (MethodInfo m in receiver.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)) {
 			if (m.Name == methodName && m.GetParameters().Length == args.Length) {
 				method = m;
 				break;
@@ -115,7 +115,7 @@ public static class Commands
 			}
 		}
 		// The method's own exception reaches the engine's log, not a TargetInvocationException.
-		EngineLoop.Press(() => method.Invoke(target0, BindingFlags.DoNotWrapExceptions, null, values, null));
+		EngineLoop.Press(() => method.Invoke(receiver, BindingFlags.DoNotWrapExceptions, null, values, null));
 		EngineLoop.Frame();
 	}
 

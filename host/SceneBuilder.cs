@@ -90,12 +90,12 @@ public static class SceneBuilder
 		header.coinsButton = Add<Button>("coinsButton", header.transform);
 
 		// Panel buttons in the tutorial's order: heroes, mercenaries, relics, store.
-		Transform buttonsGo = Obj("PanelButtons", uiGame.transform).transform;
+		Transform buttonsParent = Obj("PanelButtons", uiGame.transform).transform;
 		Button[] panelButtons = new Button[4];
 		Animator[] buttonAnims = new Animator[4];
 		string[] buttonNames = { "ButtonHeroes", "ButtonMercenaries", "ButtonRelics", "ButtonStore" };
 		for (int i = 0; i < 4; i++) {
-			panelButtons[i] = Add<Button>(buttonNames[i], buttonsGo);
+			panelButtons[i] = Add<Button>(buttonNames[i], buttonsParent);
 			buttonAnims[i] = panelButtons[i].gameObject.AddComponent<Animator>();
 		}
 		uiGame.animButtonHeroes = buttonAnims[0];
@@ -250,20 +250,20 @@ public static class SceneBuilder
 		}
 
 		// Abilities in slot order; each object wakes when its skill starts.
-		AbilitiesController abc = gc.abilitiesControl;
-		abc.skillsUi = uiSkills;
-		OutrunAbility outrun = Add<OutrunAbility>("Outrun", abc.transform, false);
+		AbilitiesController abilitiesControl = gc.abilitiesControl;
+		abilitiesControl.skillsUi = uiSkills;
+		OutrunAbility outrun = Add<OutrunAbility>("Outrun", abilitiesControl.transform, false);
 		Add<Animator>("Renderer", outrun.transform);
-		WipesAbility wipes = Add<WipesAbility>("Wipes", abc.transform, false);
+		WipesAbility wipes = Add<WipesAbility>("Wipes", abilitiesControl.transform, false);
 		wipes.mercenaries = mercs;
-		BigHitsAbility bigHits = Add<BigHitsAbility>("BigHits", abc.transform, false);
+		BigHitsAbility bigHits = Add<BigHitsAbility>("BigHits", abilitiesControl.transform, false);
 		bigHits.characters = new List<PlayerController>(gc.characters);
-		MetamorphAbility metamorph = Add<MetamorphAbility>("Metamorph", abc.transform, false);
+		MetamorphAbility metamorph = Add<MetamorphAbility>("Metamorph", abilitiesControl.transform, false);
 		metamorph.characters = new List<PlayerController>(gc.characters);
-		abc.abilities = new Ability[] { outrun, Add<AbsorbAbility>("BlackHole", abc.transform, false), wipes, bigHits,
-			Add<FlashbackAbility>("Flashback", abc.transform, false), metamorph };
+		abilitiesControl.abilities = new Ability[] { outrun, Add<AbsorbAbility>("BlackHole", abilitiesControl.transform, false), wipes, bigHits,
+			Add<FlashbackAbility>("Flashback", abilitiesControl.transform, false), metamorph };
 		for (int i = 0; i < 6; i++) {
-			Ability a = abc.abilities[i];
+			Ability a = abilitiesControl.abilities[i];
 			a.name = abilityNames[i];
 			a.baseDuration = abilityDurations[i];
 			a.baseCooldown = abilityCooldowns[i];
