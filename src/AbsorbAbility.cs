@@ -93,7 +93,6 @@ public class AbsorbAbility : Ability {
 		poolAbsorbed();
 		spawners.Clear();
 		pooledUpTo.Clear();
-		// 1 is this ability's slot in abilitiesControl.
-		GameController.instance.abilitiesControl.endAbility(1);
+		GameController.instance.abilitiesControl.endAbility(AbilitiesController.BLACKHOLE);
 	}
 }

@@ -39,8 +39,8 @@ public class AmbientController : MonoBehaviour {
 	}
 	
 	public void setNewAmbient(){
-		// The sky blends for every biome except 2.
-		if (GameController.instance.worldGenerator.biomeActual != 2){
+		// The sky blends for every biome except Cave.
+		if (GameController.instance.worldGenerator.biomeActual != (int)GenController.Biomes.Cave){
 			GameController.instance.skyController.hasToLerp = true;
 		}
 		RenderSettings.fogColor = GameController.instance.ambientController.ambientsRef[(GenController.Biomes)GameController.instance.worldGenerator.biomeActual].fogColor;

@@ -56,7 +56,7 @@ public class BigHitsAbility : Ability {
         effectBigHits.SetActive(true);
     }
     /// <summary>
-    /// Reverses startBighits; 3 is this ability's slot in abilitiesControl.
+    /// Reverses startBighits.
     /// </summary>
     public override void endAbility()
     {
@@ -65,7 +65,7 @@ public class BigHitsAbility : Ability {
             characters[i].damagePercentage -= appliedDamage;
             characters[i].recalculateDamageModifier();
         }
-        GameController.instance.abilitiesControl.endAbility(3);
+        GameController.instance.abilitiesControl.endAbility(AbilitiesController.BIGHEROES);
 
         effectBigHits.SetActive(false);
     }

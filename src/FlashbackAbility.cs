@@ -18,8 +18,7 @@ public class FlashbackAbility : Ability {
         // The stored amount is removed, so a powerModifier change during the ability cannot leave
         // a remainder.
         GameController.instance.worldGenerator.coinMultiplier -= appliedcoinMultiplier;
-        // 4 is this ability's slot in abilitiesControl.
-        GameController.instance.abilitiesControl.endAbility(4);
+        GameController.instance.abilitiesControl.endAbility(AbilitiesController.FLASHBACK);
     }
 
     public override string getNextDamage()

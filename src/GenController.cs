@@ -79,10 +79,10 @@ public class GenController : MonoBehaviour
     {
         for(int i = 0; i < 5; ++i)
         {
-            GameObject obj = Instantiate(prefabBlock, new Vector3(0, 0, generalBlockDistance * (float)i), Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject obj = Instantiate(prefabBlock, new Vector3(0, 0, generalBlockDistance * i), Quaternion.Euler(Vector3.zero)) as GameObject;
             obj.transform.parent = this.transform;
             obj.transform.localScale = new Vector3(1, 1, 1);
-            obj.transform.localPosition = new Vector3(0, 0, generalBlockDistance * (float)i);
+            obj.transform.localPosition = new Vector3(0, 0, generalBlockDistance * i);
             obj.transform.rotation = Quaternion.Euler(Vector3.zero);
             obj.GetComponent<BlockGen>().createEmptyBlock(Biomes.Plain, blockDestination, globalSpeed);
 
@@ -117,7 +117,7 @@ public class GenController : MonoBehaviour
 
         if (waveGen >= numOfWaves && mayBeBoss && !goingBackwards)
         {
-            if (biomeActual != 2)
+            if (biomeActual != (int)Biomes.Cave)
             {
                 obj.GetComponent<BlockGen>().createBossBlock((Biomes)biomeActual, blockDestination, globalSpeed);
             }
@@ -131,7 +131,7 @@ public class GenController : MonoBehaviour
 
 
             biomeActual = biomeActual + 1;
-            if (biomeActual > 5)
+            if (biomeActual > (int)Biomes.Summer)
             {
                 biomeActual = 0;
             }
@@ -149,10 +149,10 @@ public class GenController : MonoBehaviour
             Texture2D tex = textureTransitions.findMeTexture(lastBiome, (Biomes)biomeActual);
             if (tex == null)
             {
-                Texture2D tex2 = textureTransitions.findMeTexture((Biomes)biomeActual, lastBiome);
-                if (tex2 != null)
+                Texture2D inverseTex = textureTransitions.findMeTexture((Biomes)biomeActual, lastBiome);
+                if (inverseTex != null)
                 {
-                    obj.GetComponent<BlockGen>().createTransitionInverseBlock((Biomes)biomeActual, tex2, blockDestination, globalSpeed);
+                    obj.GetComponent<BlockGen>().createTransitionInverseBlock((Biomes)biomeActual, inverseTex, blockDestination, globalSpeed);
                 }
                 else
                 {
@@ -176,7 +176,7 @@ public class GenController : MonoBehaviour
         }
         else
         {
-            if(biomeActual == 2)
+            if(biomeActual == (int)Biomes.Cave)
             {
                 obj.GetComponent<BlockGen>().createCaveBlock((Biomes)biomeActual, blockDestination, globalSpeed);
 
@@ -214,15 +214,15 @@ public class GenController : MonoBehaviour
 
     void rearrange()
     {
-        int aux = 0;
+        int offset = 0;
         if(goingBackwards)
         {
-            aux = 1;
+            offset = 1;
         }
 
         for (int i = 0; i < listBlocks.Count; ++i)
         {
-            listBlocks[i].transform.localPosition = new Vector3(0, 0, generalBlockDistance * (float)(i -aux));
+            listBlocks[i].transform.localPosition = new Vector3(0, 0, generalBlockDistance * (i - offset));
         }
     }
 
@@ -248,10 +248,10 @@ public class GenController : MonoBehaviour
         for (int i = 3; i > -7; i--)
         {
             
-            GameObject obj = Instantiate(prefabBlock, new Vector3(0, 0, generalBlockDistance * (float)i), Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject obj = Instantiate(prefabBlock, new Vector3(0, 0, generalBlockDistance * i), Quaternion.Euler(Vector3.zero)) as GameObject;
             obj.transform.parent = this.transform;
             obj.transform.localScale = new Vector3(1, 1, 1);
-            obj.transform.localPosition = new Vector3(0, 0, generalBlockDistance * (float)i);
+            obj.transform.localPosition = new Vector3(0, 0, generalBlockDistance * i);
             obj.transform.rotation = Quaternion.Euler(Vector3.zero);
             obj.GetComponent<BlockGen>().createEmptyBlock((Biomes)biomeActual, flashbackDestination, 0);
 

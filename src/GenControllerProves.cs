@@ -27,10 +27,10 @@ public class GenControllerProves : MonoBehaviour {
     {
         for(int i = 0; i < 10; ++i)
         {
-            GameObject obj = Instantiate(prefabBlock, new Vector3(0, 0, 10.0f * ((float)(i))), Quaternion.Euler(Vector3.zero)) as GameObject;
+            GameObject obj = Instantiate(prefabBlock, new Vector3(0, 0, 10.0f * i), Quaternion.Euler(Vector3.zero)) as GameObject;
             obj.transform.parent = this.transform;
             obj.transform.localScale = new Vector3(1, 1, 1);
-            obj.transform.localPosition = new Vector3(0, 0, 10.0f *  ((float)(i)));
+            obj.transform.localPosition = new Vector3(0, 0, 10.0f * i);
             obj.transform.rotation = Quaternion.Euler(Vector3.zero);
             obj.GetComponent<BlockGen>().createEmptyBlock(GenController.Biomes.Plain, blockDestination, globalSpeed);
 
@@ -64,10 +64,10 @@ public class GenControllerProves : MonoBehaviour {
             Texture2D tex = textureTransitions.findMeTexture(lastBiome, biomeActual);
             if (tex == null)
             {
-                Texture2D tex2 = textureTransitions.findMeTexture(biomeActual, lastBiome);
-                if (tex2 != null)
+                Texture2D reverseTex = textureTransitions.findMeTexture(biomeActual, lastBiome);
+                if (reverseTex != null)
                 {
-                    obj.GetComponent<BlockGen>().createTransitionBlock(biomeActual, tex2, blockDestination, globalSpeed);
+                    obj.GetComponent<BlockGen>().createTransitionBlock(biomeActual, reverseTex, blockDestination, globalSpeed);
                 }
                 else
                 {
@@ -91,7 +91,7 @@ public class GenControllerProves : MonoBehaviour {
     {
         for(int i = 0; i < listBlocks.Count;++i)
         {
-            listBlocks[i].transform.localPosition = new Vector3(0, 0, 10.0f * (float)i);
+            listBlocks[i].transform.localPosition = new Vector3(0, 0, 10.0f * i);
         }
     }
 

@@ -51,7 +51,7 @@ public class MetamorphAbility : Ability {
         effectCritic.SetActive(true);
     }
     /// <summary>
-    /// Reverses startMetamorph; 5 is this ability's slot in abilitiesControl.
+    /// Reverses startMetamorph.
     /// </summary>
     public override void endAbility()
     {
@@ -60,7 +60,7 @@ public class MetamorphAbility : Ability {
             characters[i].criticalChance -= appliedCritical;
             characters[i].recalculateDamageModifier();
         }
-        GameController.instance.abilitiesControl.endAbility(5);
+        GameController.instance.abilitiesControl.endAbility(AbilitiesController.METAMORPH);
 
         effectCritic.SetActive(false);
     }

@@ -78,8 +78,7 @@ public class OutrunAbility : Ability {
 
         isCarGoing = false;
         isGoodToGo = false;
-        // 0 is this ability's slot in abilitiesControl.
-        GameController.instance.abilitiesControl.endAbility(0);
+        GameController.instance.abilitiesControl.endAbility(AbilitiesController.OUTRUN);
 
         VfxOutrun.SetActive(false);
     }

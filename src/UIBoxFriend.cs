@@ -16,14 +16,14 @@ public class UIBoxFriend : MonoBehaviour
 		private FBprofile friend;
 		private FBrequest request;
 
-		public void Init (FBprofile fr, int rank = -1)
+		public void Init (FBprofile profile, int rank = -1)
 		{
 				// Re-init with the same profile is skipped, including any new rank passed with it.
-				if (friend == fr) {
+				if (friend == profile) {
 						return;
 				}
 
-				friend = fr;
+				friend = profile;
 				nombre.text = friend.name;
 				// Shows the first scores entry, read as a JSON int.
 				points.text = Utils.formatNumber (Utils.GetFromJson<int> (friend.scores [0]));
@@ -43,7 +43,7 @@ public class UIBoxFriend : MonoBehaviour
 		/// </summary>
 		public void RefreshFriendRequest ()
 		{
-				giftDiamonds.text = 50.ToString ();
+				giftDiamonds.text = GameController.FacebookDiamondsForRequest.ToString ();
 
 				request = null;
 				foreach (FBrequest rq in FacebookCore.instance.requests) {
@@ -75,7 +75,7 @@ public class UIBoxFriend : MonoBehaviour
 		{
 				((FacebookCity)FacebookCore.instance).sendFriendGiveStar (request.from_id); 
 				giveDiamond.interactable = false;
-				FacebookCore.instance.DeleteRequest (request, delegate(FBResult FBResult) {
+				FacebookCore.instance.DeleteRequest (request, delegate(FBResult result) {
 						RefreshFriendRequest ();
 						giveDiamond.interactable = true;
 				});
@@ -83,11 +83,11 @@ public class UIBoxFriend : MonoBehaviour
 
 		public void ButtonRequestReceiveDiamonds ()
 		{
-				// The 50 diamonds are awarded before the request deletion completes.
-				God.diamonds.awardCash (50f, true);
+				// The diamonds are awarded before the request deletion completes.
+				God.diamonds.awardCash (GameController.FacebookDiamondsForRequest, true);
 				collectDiamond.interactable = false;
 
-				FacebookCore.instance.DeleteRequest (request, delegate(FBResult FBResult) {
+				FacebookCore.instance.DeleteRequest (request, delegate(FBResult result) {
 						RefreshFriendRequest ();
 						collectDiamond.interactable = true;
 				});

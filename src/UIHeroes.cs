@@ -232,7 +232,7 @@ public class UIHeroes : MonoBehaviour
                 abilityGameobjects[0].SetActive(true);
             }
 
-            if (GameController.instance.tutorialController.tutorialState == 18 || GameController.instance.tutorialController.tutorialState == 19)
+            if (GameController.instance.tutorialController.tutorialState == TutoState.TUTO_GO_PRESTIGE || GameController.instance.tutorialController.tutorialState == TutoState.TUTO_DO_PRESTIGE)
             {
                 abilityGameobjects[0].SetActive(false);
                 // The tutorial shows a fixed shard reward rather than the value from

@@ -78,14 +78,14 @@ public class UISkills : MonoBehaviour
             GameController.instance.tutorialController.tutorialState < 18)//antes del Bighits dejamos activo--solo el outrun--
         {
             if (GameController.instance.abilitiesControl.isAbilityActive() == false &&
-                GameController.instance.abilitiesControl.abilities[0].isAvailable &&
-                GameController.instance.abilitiesControl.abilities[0].level > 0)//outrun activable
+                GameController.instance.abilitiesControl.abilities[AbilitiesController.OUTRUN].isAvailable &&
+                GameController.instance.abilitiesControl.abilities[AbilitiesController.OUTRUN].level > 0)//outrun activable
             {
                 buttonsSkills[0].interactable = true;
                 titleButtons[0].gameObject.SetActive(false);
                 infoButtons[0].gameObject.SetActive(false);
             }
-            else if (GameController.instance.abilitiesControl.abilities[0].level == 0)//outrun no activable aun
+            else if (GameController.instance.abilitiesControl.abilities[AbilitiesController.OUTRUN].level == 0)//outrun no activable aun
             {
                 buttonsSkills[0].interactable = false;
                 imageDurations[0].fillAmount = 0f;
@@ -94,25 +94,25 @@ public class UISkills : MonoBehaviour
                 titleButtons[0].text = string.Empty;
                 infoButtons[0].text = string.Empty;
             }
-            else if (GameController.instance.abilitiesControl.abilities[0].isActive &&
-                GameController.instance.abilitiesControl.abilities[0].duration > 0)//outrun any times
+            else if (GameController.instance.abilitiesControl.abilities[AbilitiesController.OUTRUN].isActive &&
+                GameController.instance.abilitiesControl.abilities[AbilitiesController.OUTRUN].duration > 0)//outrun any times
             {
                 titleButtons[0].text = LocaleTextReplacer.textFormater(LocaleManager.getLiteral("_active"), LocaleTextReplacer.TextFormat.Capitalize);
-                float currentTime = Time.time - GameController.instance.abilitiesControl.abilities[0].timeStart;
+                float elapsedTime = Time.time - GameController.instance.abilitiesControl.abilities[AbilitiesController.OUTRUN].timeStart;
                 // Remaining seconds, with elapsed time rounded: a duration of 10 with 3.6 elapsed
                 // shows 10 - 4 = 6.
-                infoButtons[0].text = (GameController.instance.abilitiesControl.abilities[0].duration - Mathf.Round(currentTime)).ToString();
+                infoButtons[0].text = (GameController.instance.abilitiesControl.abilities[AbilitiesController.OUTRUN].duration - Mathf.Round(elapsedTime)).ToString();
                 // The fill drains from 1 to 0 over the duration: 3.6 of 10 gives 0.64.
-                imageDurations[0].fillAmount = 1f - (currentTime / GameController.instance.abilitiesControl.abilities[0].duration);
+                imageDurations[0].fillAmount = 1f - (elapsedTime / GameController.instance.abilitiesControl.abilities[AbilitiesController.OUTRUN].duration);
             }
             else//outrun cooldown
             {
                 titleButtons[0].gameObject.SetActive(true);
                 infoButtons[0].gameObject.SetActive(true);
                 titleButtons[0].text = LocaleTextReplacer.textFormater(LocaleManager.getLiteral("_cooldown"), LocaleTextReplacer.TextFormat.Capitalize);
-                infoButtons[0].text = Utils.formatLongTime(GameController.instance.abilitiesControl.abilities[0].remainingCooldown);
+                infoButtons[0].text = Utils.formatLongTime(GameController.instance.abilitiesControl.abilities[AbilitiesController.OUTRUN].remainingCooldown);
                 // An overdue cooldown shows "0" here, but the main loop shows "00:00".
-                if (GameController.instance.abilitiesControl.abilities[0].remainingCooldown < 0)
+                if (GameController.instance.abilitiesControl.abilities[AbilitiesController.OUTRUN].remainingCooldown < 0)
                 {
                     infoButtons[0].text = "0";
                 }
@@ -158,7 +158,7 @@ public class UISkills : MonoBehaviour
                         GameController.instance.abilitiesControl.abilities[i].duration > 0)
                 {
                     titleButtons[i].text = LocaleTextReplacer.textFormater(LocaleManager.getLiteral("_active"), LocaleTextReplacer.TextFormat.Capitalize);
-                    float currentTime = Time.time - GameController.instance.abilitiesControl.abilities[i].timeStart;
+                    float elapsedTime = Time.time - GameController.instance.abilitiesControl.abilities[i].timeStart;
 
                     // AbsorbAbility shows only the draining fill, with no countdown text.
                     if (GameController.instance.abilitiesControl.abilities[i] is AbsorbAbility)//si la habilidad es BIGHITS no mostramos el tiempo de duracion
@@ -168,10 +168,10 @@ public class UISkills : MonoBehaviour
                     else
                     {
                         // A duration of 30 with 12.4 seconds elapsed shows 30 - 12 = 18.
-                        infoButtons[i].text = Mathf.Round(GameController.instance.abilitiesControl.abilities[i].duration - Mathf.Round(currentTime)).ToString();
+                        infoButtons[i].text = Mathf.Round(GameController.instance.abilitiesControl.abilities[i].duration - Mathf.Round(elapsedTime)).ToString();
                     }
 
-                    imageDurations[i].fillAmount = 1f - (currentTime / GameController.instance.abilitiesControl.abilities[i].duration);
+                    imageDurations[i].fillAmount = 1f - (elapsedTime / GameController.instance.abilitiesControl.abilities[i].duration);
                 }
                 else
                 {

@@ -31,17 +31,17 @@ public class UIVideo : MonoBehaviour
         }
 
         // Removes any running iTween on the star first, so a restarted loop does not stack tweens.
-        Component[] compos = t.gameObject.GetComponents<iTween>();
-        foreach (Component c in compos)
+        Component[] tweens = t.gameObject.GetComponents<iTween>();
+        foreach (Component c in tweens)
         {
             Destroy(c);
         }
 
         // The star is placed at a random point on a circle of radius topPosition.y; with y = 100
         // it lands 100 units from the centre.
-        Vector2 rVec = Random.insideUnitCircle.normalized;
-        rVec *= topPosition.localPosition.y;
-        t.localPosition = rVec;
+        Vector2 starPos = Random.insideUnitCircle.normalized;
+        starPos *= topPosition.localPosition.y;
+        t.localPosition = starPos;
         t.localScale = Vector3.zero;
         // scaleStarPos and scaleStarNeg call each other on completion, looping grow and shrink
         // until the popup is inactive.
@@ -69,27 +69,26 @@ public class UIVideo : MonoBehaviour
         animOptions.Play("idle");
     }
 
-    public void ShowVideo(Prize re)
+    public void ShowVideo(Prize prize)
     {
         Time.timeScale = 0f;
-        reward = re;
+        reward = prize;
         iconCoin.SetActive(false);
         iconDiamond.SetActive(false);
-        // Type 1 is coins and type 2 is diamonds. Any other type leaves the text unchanged and
-        // shows no icon.
-        if (reward.type == 1)
+        // Any other type leaves the text unchanged and shows no icon.
+        if (reward.type == Prize.TYPE_COIN)
         {
             rewardText.text = Utils.formatNumber(reward.reward);
             iconCoin.SetActive(true);
         }
-        else if (reward.type == 2)
+        else if (reward.type == Prize.TYPE_DIAMOND)
         {
             rewardText.text = Utils.formatNumber(reward.reward);
             iconDiamond.SetActive(true);
         }
 
-        // Every type other than 1 is tracked as "Diamonds".
-        string reward_type = reward.type == 1 ? "Coins" : "Diamonds";
+        // Every type other than coins is tracked as "Diamonds".
+        string reward_type = reward.type == Prize.TYPE_COIN ? "Coins" : "Diamonds";
         Tracker.trackEvent("Fairies", reward_type + "_" + Utils.formatNumber(reward.reward), "Panel Video");
 
         gameObject.SetActive(true);
@@ -127,19 +126,19 @@ public class UIVideo : MonoBehaviour
             AdVideoManager.ShowAwardedVideo("time_prizes",
                 delegate (string res, int num)
                 {
-                    if (reward.type == 1)
+                    if (reward.type == Prize.TYPE_COIN)
                     {
                         God.coins.awardCash(reward.reward, true);
                         animVideoCoins.Play("VideoCoins");
                     }
-                    else if (reward.type == 2)
+                    else if (reward.type == Prize.TYPE_DIAMOND)
                     {
                         God.diamonds.awardCash(reward.reward, true);
                         animVideoDiamonds.Play("VideoDiamonds");
 
                     }
 
-                    string reward_type = reward.type == 1 ? "Coins" : "Diamonds";
+                    string reward_type = reward.type == Prize.TYPE_COIN ? "Coins" : "Diamonds";
                     Tracker.trackEvent("Fairies", reward_type + "_" + Utils.formatNumber(reward.reward), "Watch Video");
 
                     // Having tapped the leprechaun 300 times before the reward is granted sets

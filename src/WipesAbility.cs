@@ -65,8 +65,7 @@ public class WipesAbility : Ability {
                 effectWipes[i].SetActive(false);
             }
         }
-        // 2 is this ability's slot in abilitiesControl.
-        GameController.instance.abilitiesControl.endAbility(2);
+        GameController.instance.abilitiesControl.endAbility(AbilitiesController.WIPES);
     }
 
     public override void recalculatePower()
