@@ -27,8 +27,7 @@ public class Achivement  {
 		rewards = _rewards;
 		andKey = _andKeys;
 		iosKey = _iosKeys;
-		int rew = PlayerPrefs.GetInt ("achiReward_" + id, 0);
-		this.isRewardAvailable = (rew == 1);
+		this.isRewardAvailable = (PlayerPrefs.GetInt ("achiReward_" + id, 0) == 1);
 		level = PlayerPrefs.GetInt ("achi_" + id, 0);
 	}
 	

@@ -4,7 +4,7 @@ using UnityEngine;
 /// </summary>
 public class Coin : MonoBehaviour {
 
-    float isWorth;
+    float worth;
     public GameObject numberCoin;
     void OnEnable()
     {
@@ -15,8 +15,6 @@ public class Coin : MonoBehaviour {
         }
         Transform myTransform = transform;
 
-        var dest = GameController.instance.effectsController.coinDestination;
-        
         gameObject.SetActive(true);
 
         //Bezier control points
@@ -56,13 +54,13 @@ public class Coin : MonoBehaviour {
     /// <summary>
     /// Must be called before awardCoin, otherwise the coin is worth 0.
     /// </summary>
-    public void setupValue(float value) { isWorth = value; }
+    public void setupValue(float value) { worth = value; }
     public void awardCoin()
     {
         SoundManager.playSound("coin");
         // Adds the value to the player's coins and to the stats.
-        GameController.instance.playerProgression.addCoins(isWorth);
-        GameController.instance.statsController.coinsCollected += isWorth;
+        GameController.instance.playerProgression.addCoins(worth);
+        GameController.instance.statsController.coinsCollected += worth;
     }
     
 

@@ -66,8 +66,8 @@ public class EnemyGen : MonoBehaviour {
 	public void SpawnCartell(GenController.Biomes biomeType) {
 		GameObject cartell = Instantiate (specials [2], transform.position, transform.rotation) as GameObject;
 		// Each biome spans 6 levels, so level 7 shows "#2" and level 12 also "#2".
-		int num = Mathf.CeilToInt (((float)GameController.instance.Nivell/6.0f));
-		cartell.GetComponent<Enemy> ().cartellText.text = LocaleManager.getLiteral ("_entering") + "\n" + LocaleManager.getLiteral ("biome_"+GameController.instance.worldGenerator.biomeActual) + " #" + num;
+		int biomeNumber = Mathf.CeilToInt (GameController.instance.Nivell / 6.0f);
+		cartell.GetComponent<Enemy> ().cartellText.text = LocaleManager.getLiteral ("_entering") + "\n" + LocaleManager.getLiteral ("biome_"+GameController.instance.worldGenerator.biomeActual) + " #" + biomeNumber;
 		Vector3 pos = cartell.transform.position;
 		pos.y = cartell.GetComponent<Enemy>().offsetY;
 		cartell.transform.position = pos;
@@ -138,10 +138,10 @@ public class EnemyGen : MonoBehaviour {
 
 	public IEnumerator SpawnAsync(GenController.Biomes biomeType, bool absorb = false) {
 		// Random.Range with ints excludes the max, so waves hold 2 to 5 enemies with the defaults.
-		int rnd = Random.Range (minWaveNumber, maxWaveNumber);
+		int waveSize = Random.Range (minWaveNumber, maxWaveNumber);
 
 		// Tingle mode doubles the wave size.
-		if (GameController.instance.IsTingle) rnd = rnd * 2;
+		if (GameController.instance.IsTingle) waveSize = waveSize * 2;
 
 		// One enemy kind is picked per wave, so every regular member of a wave shares it.
 		int randomEnemy = Random.Range (0, enemies[biomeType].Count);
@@ -160,10 +160,10 @@ public class EnemyGen : MonoBehaviour {
 
 			enemyScript.name = enemyScript.faceProfile.name;
 			
-			Vector3 v3V2 = enemy.transform.position;
+			Vector3 pos = enemy.transform.position;
 			
-			v3V2.y = enemyScript.offsetY;
-			enemy.transform.position = v3V2;
+			pos.y = enemyScript.offsetY;
+			enemy.transform.position = pos;
 			
 			enemy.transform.parent = this.transform;
 			
@@ -171,7 +171,7 @@ public class EnemyGen : MonoBehaviour {
 			yield return null;
 		} else {
 
-			for (int i = 0; i < rnd; i++) {
+			for (int i = 0; i < waveSize; i++) {
 
 				var isChest = Random.Range (0f, 100f) <= GameController.instance.chanceForChest;
 				GameObject enemy;
@@ -217,14 +217,14 @@ public class EnemyGen : MonoBehaviour {
 		GameObject boss;
 	
 		// The index is drawn before the branch; a pending retry ignores it.
-		int knd = Random.Range (0, bosses [biomeType].Count);
+		int bossIndex = Random.Range (0, bosses [biomeType].Count);
 
 		// The chosen boss is remembered so a failed fight respawns the same biome and boss.
 		if (!GameController.instance.isBossPendingToClear) {
-			boss = Instantiate (bosses [biomeType] [knd], transform.position, transform.rotation) as GameObject;
+			boss = Instantiate (bosses [biomeType] [bossIndex], transform.position, transform.rotation) as GameObject;
 			
 			GameController.instance.bossFailedBiome = biomeType;
-			GameController.instance.bossFailedNum = knd;
+			GameController.instance.bossFailedNum = bossIndex;
 		} else {
 
 			GenController.Biomes tmpBiomeType = GameController.instance.bossFailedBiome;

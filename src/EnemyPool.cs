@@ -107,7 +107,7 @@ public class EnemyPool : MonoBehaviour {
                 if (enemy.GetComponent<Enemy>().amIFriend)
                 {
                     Enemy ene = enemy.GetComponent<Enemy>();
-                    FBprofile p = (FBprofile)ene.faceProfile;
+                    FBprofile p = ene.faceProfile;
 
                     if (p != null)
                     {
@@ -257,9 +257,7 @@ public class EnemyPool : MonoBehaviour {
 			return null;
 		}
         
-        Enemy enemy = enemyPool[getClosestEnemyArrPos()].GetComponent<Enemy>();
-		
-		return enemy;
+        return enemyPool[getClosestEnemyArrPos()].GetComponent<Enemy>();
 	}
 	
 	public void killNext() {
@@ -306,7 +304,7 @@ public class EnemyPool : MonoBehaviour {
 			  {
 				
 				float xpAmount = Mathf.Max(GameController.instance.playerProgression.getXpToGive(false),1); 
-			  	int coinAmount = (int)(Random.Range(1,3));
+			  	int coinAmount = Random.Range(1,3);
 				
 				GameController.instance.effectsController.generateCoin(enemyPool[getClosestEnemyArrPos()].transform,xpAmount);
 				

@@ -28,8 +28,7 @@ public class Prize
 		{
 			// A coin prize is worth 1536 times the boss XP, so it grows with the level. Diamond
 			// prizes pay a fixed rewardBase.
-			float reward_time = 1536 * GameController.instance.playerProgression.getXpToGive(true);
-			reward = reward_time;
+			reward = 1536 * GameController.instance.playerProgression.getXpToGive(true);
 		}
 		else
 		{
@@ -93,7 +92,7 @@ public class FairyController : MonoBehaviour
 
             prize.CalculateReward();
 
-            var obj = GameObject.Instantiate(fairyPrefab) as GameObject;
+            var obj = GameObject.Instantiate(fairyPrefab);
             var script = obj.GetComponent<Fairy>();
             script.Init(prize);
             script.transform.SetParent(transform, false);
@@ -115,7 +114,7 @@ public class FairyController : MonoBehaviour
 
         prize.CalculateReward();
 
-        var obj = GameObject.Instantiate(fairyPrefab) as GameObject;
+        var obj = GameObject.Instantiate(fairyPrefab);
         var script = obj.GetComponent<Fairy>();
         script.Init(prize);
         script.transform.SetParent(transform, false);

@@ -98,13 +98,13 @@ public class GameController : MonoBehaviour {
 
     int increasedHeader = 1;
 
-	float timeSinceLastVideo;
+	float lastVideoTime;
 
     public float GeneralDificulty
     {
         get
         {
-            return (float)generalDificulty;
+            return generalDificulty;
         }
     }
 
@@ -309,20 +309,20 @@ public class GameController : MonoBehaviour {
 
 		// The target is taken before the hit, so the damage numbers appear on the enemy hit even
 		// if it dies from this hit.
-		Enemy cl = instance.enemyPool.giveMeEnemy();
+		Enemy targetEnemy = instance.enemyPool.giveMeEnemy();
 		instance.enemyPool.hitCloseEnemy(damageAcum, isCritGold);
 
-        if (cl != null)
+        if (targetEnemy != null)
         {
-            if (cl == lastEnemy)
+            if (targetEnemy == lastEnemy)
             {
                 setCritText = true;
             }
 
-            lastEnemy = cl;
+            lastEnemy = targetEnemy;
 
             if(damageAcum != 0)
-			instance.effectsController.numbersDamage(cl.transform,damageAcum,setCritText, isCritGold);
+			instance.effectsController.numbersDamage(targetEnemy.transform,damageAcum,setCritText, isCritGold);
 
 			statsController.damageDone += (float)damageAcum;
         }
@@ -332,7 +332,7 @@ public class GameController : MonoBehaviour {
 
 	public void updateVideoTime()
 	{
-		timeSinceLastVideo = Time.realtimeSinceStartup;
+		lastVideoTime = Time.realtimeSinceStartup;
 	}
 
 	void Update(){
@@ -358,9 +358,9 @@ public class GameController : MonoBehaviour {
 
 		// An interstitial plays at most every 600 s of real time, and updateVideoTime restarts
 		// that wait.
-		if(Time.realtimeSinceStartup - timeSinceLastVideo > 600)
+		if(Time.realtimeSinceStartup - lastVideoTime > 600)
 		{
-			timeSinceLastVideo = Time.realtimeSinceStartup;
+			lastVideoTime = Time.realtimeSinceStartup;
 			AdVideoManager.ShowInterstitialVideo();
 		}
 	}
@@ -421,8 +421,7 @@ public class GameController : MonoBehaviour {
 		God.diamonds = new CashFlow("diamonds");
 		
 		// The level is loaded before updateEnemyHp, so HP matches the saved level.
-		int nivellTemp = God.gameStates.LoadState<int>("level");
-		nivellActual = nivellTemp;
+		nivellActual = God.gameStates.LoadState<int>("level");
 		
 		RankingPoints = PlayerPrefs.GetFloat("RankingPoints", 0);
 		
@@ -482,21 +481,21 @@ public class GameController : MonoBehaviour {
 			seconds = (collectTimeLevel*3600);
 		}
 
-        double heroDmgTotal = 0.0f;
+        double mercDmgTotal = 0.0f;
 		for(int i=0; i<mercenaryControl.mercenaries.Length; i++){
               Mercenary mercScript = mercenaryControl.mercenaries[i].GetComponent<Mercenary>();
               if(mercScript.levelMerc > 0)
               {
-                 heroDmgTotal += mercScript.damage * (mercScript.totalDamageModifier/100f) * seconds / (mercScript.baseTimePerAttack/((mercScript.attackSpeedModifier/100f) * (mercScript.relicAttackSpeedModifier/100f)));
+                 mercDmgTotal += mercScript.damage * (mercScript.totalDamageModifier/100f) * seconds / (mercScript.baseTimePerAttack/((mercScript.attackSpeedModifier/100f) * (mercScript.relicAttackSpeedModifier/100f)));
               }
 		}
 		
 		// Total offline damage divided by one enemy's HP gives the number of kills, and each kill
 		// pays one XP unit times the offline coin percentage. For example, 39000 damage against
 		// 3900 HP gives 10 kills.
-		double totalDamage = ((double)(heroDmgTotal) / (enemyPool.getEnemyHp())) * this.playerProgression.getXpToGive(false) * (offlineCoinDrop / 100f);
+		double offlineCoins = (mercDmgTotal / enemyPool.getEnemyHp()) * this.playerProgression.getXpToGive(false) * (offlineCoinDrop / 100f);
 		coinsToCollect = God.gameStates.LoadState<double>("collect_coins");
-		coinsToCollect += totalDamage;
+		coinsToCollect += offlineCoins;
 
 		lastTimeInGame = System.DateTime.Now;		
 		// The save time is reset here, so the same offline period is not paid twice.
@@ -536,7 +535,7 @@ public class GameController : MonoBehaviour {
 
         // The header moves forward at each third of the waves, at most twice per level. For
         // example, with 9 waves it moves when the wave is above 3 and above 6.
-        if (increasedHeader < 3 && waveNow / ((float)instance.worldGenerator.numOfWaves / 3.0f * (float)increasedHeader) > 1)
+        if (increasedHeader < 3 && waveNow / (instance.worldGenerator.numOfWaves / 3.0f * increasedHeader) > 1)
         {
 			God.instance.ui.uiGlobal.uiGame.uiHeader.GetComponent<UIHeader>().nextLevel();
 			++increasedHeader;
@@ -564,7 +563,7 @@ public class GameController : MonoBehaviour {
 		
 		// Each completed level adds its own number to the ranking points, so the score grows
 		// roughly with the square of the level.
-		RankingPoints += (float)nivellActual;
+		RankingPoints += nivellActual;
 
 		GameServicesBase.sendScore((int)RankingPoints, "YOUR_LEADERBOARD_ID");
 

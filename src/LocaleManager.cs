@@ -139,11 +139,11 @@ public class LocaleManager {
     }
 
     public static void loadLocale(string locale_name) {
-        TextAsset textAsset1 = (TextAsset)Resources.Load("locales/locales");
-        if (textAsset1 == null) {
+        TextAsset localesAsset = (TextAsset)Resources.Load("locales/locales");
+        if (localesAsset == null) {
             return;
         }
-        var originalLines = textAsset1.text.Split('\n');
+        var originalLines = localesAsset.text.Split('\n');
         int ln = 0;
         string[] words = originalLines[ln].Trim("\r\t\n".ToCharArray()).Split("\t".ToCharArray()); // los resultados estÃ¡n separados por tabulador.
         int keyIndex = 0;
@@ -154,7 +154,7 @@ public class LocaleManager {
         }else {
             locale_name = locale_name.ToUpper();
         }
-        for (int w = 0; w < (int)words.Length; w++) {
+        for (int w = 0; w < words.Length; w++) {
             if (words[w] == "KEY") {
                 keyIndex = w;
             }else if (words[w] == locale_name) {
@@ -162,7 +162,7 @@ public class LocaleManager {
             }
         }
         locale = new Dictionary<string, string>();
-        for (ln = 1; ln < (int)originalLines.Length; ln++) {
+        for (ln = 1; ln < originalLines.Length; ln++) {
             string[] row = originalLines[ln].Trim("\r\n".ToCharArray()).Split("\t".ToCharArray()); // los resultados estÃ¡n separados por tabulador.
             if (!string.IsNullOrEmpty(row[keyIndex]) && !locale.ContainsKey(row[keyIndex])) {
                 locale.Add(row[keyIndex], row[langIndex].Replace("\\n","\n"));
@@ -172,27 +172,24 @@ public class LocaleManager {
     }
 
     public static string getLiteral(string key, string lab1, string val1) {
-        string key1 = key;
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add(lab1, val1);
-        return getLiteral(key1, dic);
+        return getLiteral(key, dic);
     }
 
     public static string getLiteral(string key, string lab1, string val1, string lab2, string val2) {
-        string key1 = key;
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add(lab1, val1);
         dic.Add(lab2, val2);
-        return getLiteral(key1, dic);
+        return getLiteral(key, dic);
     }
 
     public static string getLiteral(string key, string lab1, string val1, string lab2, string val2, string lab3, string val3) {
-        string key1 = key;
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add(lab1, val1);
         dic.Add(lab2, val2);
         dic.Add(lab3, val3);
-        return getLiteral(key1, dic);
+        return getLiteral(key, dic);
     }
     public static string getLiteral(string key) {
         return getLiteral(key, null);

@@ -59,15 +59,12 @@ public class PlayerProgression : MonoBehaviour
     public double getNextLevelMercInfo(int levelToRaise, int idMerc)
     {
         // Computed in int before converting to double, so large levels or ids can overflow.
-        double xpReq = levelToRaise * levelToRaise * 5 * idMerc * idMerc;
-        return xpReq;
+        return levelToRaise * levelToRaise * 5 * idMerc * idMerc;
     }
 
     public double getNextLevelMercCost(int levelToRaise, int idMerc)
     {
-        double cash = levelToRaise * levelToRaise * 4 * idMerc * idMerc;
-
-        return cash;
+        return levelToRaise * levelToRaise * 4 * idMerc * idMerc;
     }
 
     /// <summary>
@@ -89,14 +86,12 @@ public class PlayerProgression : MonoBehaviour
 
     public double getNextLevelHeroInfo(int levelToRaise)
     {
-        double xpReq = levelToRaise * levelToRaise * 10;        
-        return xpReq;
+        return levelToRaise * levelToRaise * 10;
     }
 	
 	public double getNextLevelHeroCost(int levelToRaise)
 	{
-        double cash = (double)levelToRaise * levelToRaise * levelToRaise * 25;
-		return cash;
+		return (double)levelToRaise * levelToRaise * levelToRaise * 25;
 	}
 
     /// <summary>

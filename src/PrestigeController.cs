@@ -16,9 +16,9 @@ public class PrestigeController : MonoBehaviour
     }
 
     #region float
-    private float const1 = 1;
+    private float shardLevelExponent = 1;
 
-    private float const2 = 0.05f;
+    private float shardLevelFactor = 0.05f;
     #endregion
 
     // Use this for initialization
@@ -78,10 +78,9 @@ public class PrestigeController : MonoBehaviour
     {
         int levelToAddShards = GameController.instance.Nivell;
 
-        // With const1 = 1 this is round(0.05 * level^2); for example level 40 gives 80, minus
+        // With shardLevelExponent = 1 this is round(0.05 * level^2); for example level 40 gives 80, minus
         // desfase, never below 0.
-        double tmp = Mathf.Max(Mathf.Round(Mathf.Pow(levelToAddShards, const1) * const2 * levelToAddShards) - desfase, 0);
-        return tmp;
+        return Mathf.Max(Mathf.Round(Mathf.Pow(levelToAddShards, shardLevelExponent) * shardLevelFactor * levelToAddShards) - desfase, 0);
     }
     
     public void tutorialPrestige()
@@ -94,8 +93,8 @@ public class PrestigeController : MonoBehaviour
     public void doPrestige(int prestigeLevel)
     {
         // Same formula as getPrestigeShards but using the level passed in.
-        prestigeShards += Mathf.Max(Mathf.Round(Mathf.Pow(prestigeLevel, const1) * const2 * prestigeLevel) - desfase, 0);
-        GameController.instance.statsController.shardsCollected += (int)Mathf.Max(Mathf.Round(Mathf.Pow(prestigeLevel, const1) * const2 * prestigeLevel) - desfase, 0);
+        prestigeShards += Mathf.Max(Mathf.Round(Mathf.Pow(prestigeLevel, shardLevelExponent) * shardLevelFactor * prestigeLevel) - desfase, 0);
+        GameController.instance.statsController.shardsCollected += (int)Mathf.Max(Mathf.Round(Mathf.Pow(prestigeLevel, shardLevelExponent) * shardLevelFactor * prestigeLevel) - desfase, 0);
         GameController.instance.achivementController.checkShards();
         God.gameStates.SaveState("shards", prestigeShards);
     }

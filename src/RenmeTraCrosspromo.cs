@@ -138,8 +138,7 @@ public class RenmeTraCrosspromo : MonoBehaviour
             tex = connector.texture;
             
             // Pivot at the bottom-left corner, 128 pixels per unit.
-            Sprite sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0), 128);
-            promoImage.sprite = sp;
+            promoImage.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0), 128);
             isReadyToShow = true;
             // Without show_auto the panel waits for an explicit showPanel call.
             if (show_auto)

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class StarsVideoTween : MonoBehaviour
 {
-    public StarsVideoTween()
-    {
-    }
-
     /// <summary>
     /// Passes this transform to scaleStarPos on every enable, not only the first.
     /// </summary>

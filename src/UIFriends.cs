@@ -121,7 +121,7 @@ public class UIFriends : MonoBehaviour
 
 			// The player is inserted once, above the first friend with fewer points; the list is
 			// expected to be ordered from highest score down.
-			bool playerIsFirst = !playerAdded && myPoints > (int)Utils.GetFromJson<int>(f.scores[0]);
+			bool playerIsFirst = !playerAdded && myPoints > Utils.GetFromJson<int>(f.scores[0]);
 			if(playerIsFirst)
 			{
 				if(lastRank < rows.Count)
@@ -143,11 +143,11 @@ public class UIFriends : MonoBehaviour
 			// one, e.g. friend at index 2 lands in row 3.
 			if(lastRank < CloudScore.m_FriendScores.Count)
 			{
-				int _row = playerAdded ? lastRank+1 : lastRank;
+				int rowIndex = playerAdded ? lastRank+1 : lastRank;
 
-				if(_row < rows.Count)
+				if(rowIndex < rows.Count)
 				{
-					uiRow = rows[_row];
+					uiRow = rows[rowIndex];
 					newRow = uiRow.gameObject;
 				}else{
 					newRow = Instantiate(boxPrefab, Vector3.zero, Quaternion.identity) as GameObject;
@@ -180,14 +180,14 @@ public class UIFriends : MonoBehaviour
 
 		// Stored with DateTime.Now.ToString and read back with DateTime.Parse, so both use the
 		// current culture format.
-		string _LastTime = PlayerPrefs.GetString("Facebook-share-last-time-ask", "");
+		string lastAskText = PlayerPrefs.GetString("Facebook-share-last-time-ask", "");
 
-		if(string.IsNullOrEmpty(_LastTime)){
+		if(string.IsNullOrEmpty(lastAskText)){
 			askForDiamondsButton.interactable = true;
 		}else{
-			DateTime _lastTime = DateTime.Parse(_LastTime);
+			DateTime lastAsk = DateTime.Parse(lastAskText);
 			// Truncated to whole hours: 3.9 hours counts as 3 and keeps the button disabled.
-			int hoursBet = (int) DateTime.Now.Subtract(_lastTime).TotalHours;
+			int hoursBet = (int) DateTime.Now.Subtract(lastAsk).TotalHours;
 			if(hoursBet < 4){
 				askForDiamondsButton.interactable = false;
 			}else{

@@ -110,7 +110,6 @@ public class UIHeader : MonoBehaviour
 
 	void OnCompleteMoneda(GameObject moneda)
 	{
-		GameObject g = moneda;
 		moneda.SetActive(false);
 	}
 
@@ -118,9 +117,7 @@ public class UIHeader : MonoBehaviour
 	{
 		if (GameServicesBase.isLoggedGames())
 		{
-			string rankingID = "";
-			rankingID = rankingGoogleID;
-			GameServicesBase.showLeaderBoard(rankingID);
+			GameServicesBase.showLeaderBoard(rankingGoogleID);
 		}else{
 			GameServicesBase.signInGames();
 		}

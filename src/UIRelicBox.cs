@@ -13,7 +13,7 @@ public class UIRelicBox : MonoBehaviour {
 	public Image iconCurrency;
 	public Button upgradeButton;
 
-	private int thisRelic;
+	private int relicId;
 
 	/// <summary>
 	/// Upgrade cost is looked up at the current level, so costs must hold one entry per level below
@@ -21,7 +21,7 @@ public class UIRelicBox : MonoBehaviour {
 	/// </summary>
 	public void applyData(Relic reli, Sprite _icon){
 		icon.sprite = _icon;
-		thisRelic = reli.id;
+		relicId = reli.id;
 		name.text = LocaleManager.getLiteral(reli.name);
 		level.text = LocaleManager.getLiteral("_level") + reli.level;
 		description.text = processDescription(reli);
@@ -43,7 +43,7 @@ public class UIRelicBox : MonoBehaviour {
 
 
 	public void upgradeRelic(){
-		GameController.instance.relicsController.upgradeRelic(thisRelic);
+		GameController.instance.relicsController.upgradeRelic(relicId);
 	}
 
 	/// <summary>
@@ -86,8 +86,7 @@ public class UIRelicBox : MonoBehaviour {
 				content += LocaleManager.getLiteral("_critical_damage");
 			}
 			
-			int pos = reli.relicTypeRef;
-			content = content + " " + LocaleManager.getLiteral("_" + GameController.instance.characters[pos].nameCharacter.ToLower());
+			content = content + " " + LocaleManager.getLiteral("_" + GameController.instance.characters[reli.relicTypeRef].nameCharacter.ToLower());
 			
 			content = content + " +" + (reli.progression[reli.level - 1] - 100) + " %";
 			

@@ -44,8 +44,7 @@ public class UIRelicReward : MonoBehaviour {
 				content += LocaleManager.getLiteral("_critical_damage");
 			}
 			
-			int pos = reli.relicTypeRef;
-			content = content + " " + LocaleManager.getLiteral("_" + GameController.instance.characters[pos].nameCharacter.ToLower());
+			content = content + " " + LocaleManager.getLiteral("_" + GameController.instance.characters[reli.relicTypeRef].nameCharacter.ToLower());
 			
 			// Reads progression at level - 1, so the relic must be at least level 1.
 			content = content + " +" + (reli.progression[reli.level - 1] - 100) + " %";
@@ -62,20 +61,20 @@ public class UIRelicReward : MonoBehaviour {
 			
 		}else if(reli.relicType == Relic.RelicType.Ability){
 			
-			string num;
+			string amountText;
 			
 			if(reli.affectation == 0){
 				content += LocaleManager.getLiteral("_power");
-				num = "+" + (reli.progression[reli.level - 1] - 100) + " %";
+				amountText = "+" + (reli.progression[reli.level - 1] - 100) + " %";
 			}else if(reli.affectation == 1){
 				content += LocaleManager.getLiteral("_duration");
-				num = "+" + reli.progression[reli.level - 1] + " %";
+				amountText = "+" + reli.progression[reli.level - 1] + " %";
 			}else{
 				content += LocaleManager.getLiteral("_cooldown");
-				num = "-" + reli.progression[reli.level - 1] + " %";
+				amountText = "-" + reli.progression[reli.level - 1] + " %";
 			}
 			
-			content = content + " " + num;
+			content = content + " " + amountText;
 			
 		}else{
 			content = content + reli.progression[reli.level - 1] + " %";
