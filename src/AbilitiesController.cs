@@ -105,20 +105,20 @@ public class AbilitiesController : MonoBehaviour {
 	}
 
 	public void endCooldowns(){
-		for (int a = 0; a < abilities.Length; a++) {
-			abilities [a].remainingCooldown = 0;
+		for (int i = 0; i < abilities.Length; i++) {
+			abilities [i].remainingCooldown = 0;
 			// Saved with no start time, so a restart does not bring the cooldown back.
-			abilities [a].lastTimeStart = default(DateTime);
-			abilities [a].saveAbility (a);
+			abilities [i].lastTimeStart = default(DateTime);
+			abilities [i].saveAbility (i);
 		}		
 	}
 
 	public void loadAbilities(){
-		for (int a = 0; a < abilities.Length; a++) {
+		for (int i = 0; i < abilities.Length; i++) {
 			// loadAbility also recomputes cooldown from its modifiers before this subtraction uses
 			// it.
-			abilities [a].loadAbility (a);
-			abilities[a].remainingCooldown = (int) ( abilities[a].cooldown-( DateTime.Now - abilities[a].lastTimeStart).TotalSeconds );
+			abilities [i].loadAbility (i);
+			abilities[i].remainingCooldown = (int) ( abilities[i].cooldown-( DateTime.Now - abilities[i].lastTimeStart).TotalSeconds );
 		}
 	}
 

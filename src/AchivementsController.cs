@@ -9,10 +9,10 @@ public class AchivementsController : MonoBehaviour {
 	public void preloadAchivements(){
 		TextAsset csvFile = Resources.Load ("Data/Achivements") as TextAsset;
 		
-		CsvParser equipParser = new CsvParser (csvFile.text,true);
+		CsvParser parser = new CsvParser (csvFile.text,true);
 		
 		achivements = new List<Achivement> ();
-		foreach(string[] row in equipParser.Rows){				
+		foreach(string[] row in parser.Rows){				
 			int ct = 0;
 			int id = CsvParser.parse<int> (row [ct]);
 			ct++;

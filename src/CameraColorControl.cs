@@ -14,27 +14,27 @@ public class CameraColorControl : MonoBehaviour {
         if(Time.time - timeCounting > 2f)
         {
             timeCounting = Time.time;
-            ColorCorrectionCurves ccc=myCam.GetComponent<ColorCorrectionCurves>();
+            ColorCorrectionCurves curves=myCam.GetComponent<ColorCorrectionCurves>();
             // Blue's low end is raised while red and green's high ends are lowered by the same
             // amount.
-            ccc.blueChannel.MoveKey(0, new Keyframe(0, 0 + valToSet));
-            ccc.blueChannel.MoveKey(1, new Keyframe(1, 1));
-            ccc.blueChannel.SmoothTangents(0, 0f);
-            ccc.blueChannel.SmoothTangents(1, 0f);
+            curves.blueChannel.MoveKey(0, new Keyframe(0, 0 + valToSet));
+            curves.blueChannel.MoveKey(1, new Keyframe(1, 1));
+            curves.blueChannel.SmoothTangents(0, 0f);
+            curves.blueChannel.SmoothTangents(1, 0f);
 
-            ccc.redChannel.MoveKey(0, new Keyframe(0, 0));
-            ccc.redChannel.MoveKey(1, new Keyframe(1, 1 - valToSet));
-            ccc.redChannel.SmoothTangents(0, 0f);
-            ccc.redChannel.SmoothTangents(1, 0f);
+            curves.redChannel.MoveKey(0, new Keyframe(0, 0));
+            curves.redChannel.MoveKey(1, new Keyframe(1, 1 - valToSet));
+            curves.redChannel.SmoothTangents(0, 0f);
+            curves.redChannel.SmoothTangents(1, 0f);
 
-            ccc.greenChannel.MoveKey(0, new Keyframe(0, 0));
-            ccc.greenChannel.MoveKey(1, new Keyframe(1, 1 - valToSet));
-            ccc.greenChannel.SmoothTangents(0, 0f);
-            ccc.greenChannel.SmoothTangents(1, 0f);
+            curves.greenChannel.MoveKey(0, new Keyframe(0, 0));
+            curves.greenChannel.MoveKey(1, new Keyframe(1, 1 - valToSet));
+            curves.greenChannel.SmoothTangents(0, 0f);
+            curves.greenChannel.SmoothTangents(1, 0f);
 
             // Saturation drops as valToSet rises, so 0.5 gives half saturation.
-            ccc.saturation = 1 - valToSet;
-            ccc.UpdateParameters();
+            curves.saturation = 1 - valToSet;
+            curves.UpdateParameters();
             if (imPositive)
                 valToSet += 0.01f;
             else

@@ -1050,7 +1050,7 @@ public class DamageModifier {
     }
 
     public void debug() {
-        foreach (KeyValuePair<string, float> dd in modifiers) {
+        foreach (KeyValuePair<string, float> entry in modifiers) {
 
         }
     }
@@ -1061,8 +1061,8 @@ public class DamageModifier {
     /// </summary>
     public void recalculateDamage() {
         value = 0;
-        foreach (KeyValuePair<string, float> dd in modifiers) {
-            value += dd.Value;
+        foreach (KeyValuePair<string, float> entry in modifiers) {
+            value += entry.Value;
         }
     }
 

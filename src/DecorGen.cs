@@ -47,24 +47,24 @@ public class DecorGen : MonoBehaviour {
 		// The int Random.Range excludes its maximum, so the count runs from min to max-1. For 2
 		// and 5 that gives 2, 3 or 4 pieces.
 		for(int _decoNum = Random.Range(decorMinNum, decorMaxNum); _decoNum>0; _decoNum--){
-			int _num = Random.Range (0, decos[biomeType].Count);
-			GameObject _tmp = Instantiate (decos[biomeType][_num], transform.position, transform.rotation) as GameObject;
-			Vector3 _pos = _tmp.transform.position;
-			_tmp.transform.parent = transform;
+			int prefabIndex = Random.Range (0, decos[biomeType].Count);
+			GameObject deco = Instantiate (decos[biomeType][prefabIndex], transform.position, transform.rotation) as GameObject;
+			Vector3 _pos = deco.transform.position;
+			deco.transform.parent = transform;
 			// Divides by 10 to get world units, e.g. 120..180 gives x in 12..18.
 			_pos.x = Random.Range (lateralStart / 10, lateralEnd / 10);
 			// Integer division: 100/10 = 10, so the int range gives a z shift of -10 to 9.
 			_pos.z += Random.Range (-maxBack / 10, maxFront / 10);
 			// The pool keeps growing across Spawn calls. Nothing here clears it.
-			decoPool.Add (_tmp);
+			decoPool.Add (deco);
 			// The int range gives -1 or 0, so about half the pieces are mirrored to the other
 			// side.
-			int _counter = Random.Range (-1, 1);
-			if (_counter == 0) {
+			int mirrorRoll = Random.Range (-1, 1);
+			if (mirrorRoll == 0) {
 				_pos.x = _pos.x * -1;
 			}
 			_pos.y += 3;
-			_tmp.transform.position = _pos;
+			deco.transform.position = _pos;
 		}
 	}
 }

@@ -195,11 +195,11 @@ public class EffectsController : MonoBehaviour {
 	}
 
 	public void applyRewind(GameObject enemyToApply) {
-		GameObject effectREwind = Instantiate (effectRewindEnemy, enemyToApply.transform.position, enemyToApply.transform.rotation) as GameObject;
-		effectREwind.transform.SetParent(enemyToApply.transform);
-		effectREwind.transform.localPosition = Vector3.zero;
-		effectREwind.transform.localScale = new Vector3 (5, 10, 1);
-		effectREwind.SetActive (true);
+		GameObject effectRewind = Instantiate (effectRewindEnemy, enemyToApply.transform.position, enemyToApply.transform.rotation) as GameObject;
+		effectRewind.transform.SetParent(enemyToApply.transform);
+		effectRewind.transform.localPosition = Vector3.zero;
+		effectRewind.transform.localScale = new Vector3 (5, 10, 1);
+		effectRewind.SetActive (true);
 	}
 
 	public void goMedal(int medalType, int _rank) {
@@ -357,33 +357,33 @@ public class EffectsController : MonoBehaviour {
 		if (boxerHit != null) {
 			// The effect is parented to the target only to place it in its local space, then
 			// unparented so it stays behind if the target moves or is destroyed.
-			GameObject test3 = Instantiate (boxerHit, transform.position, transform.rotation) as GameObject;
-			test3.transform.parent = posForEffect;
+			GameObject hitEffect = Instantiate (boxerHit, transform.position, transform.rotation) as GameObject;
+			hitEffect.transform.parent = posForEffect;
 			Vector3 v3 = Vector3.zero;
 			// Pulling z toward the camera by 0.3 keeps the effect drawn in front of the target; x
 			// and y jitter up to one unit.
 			v3.z -= 0.3f;
 			v3.x += UnityEngine.Random.Range (-1f, 1f);
 			v3.y += UnityEngine.Random.Range (-1f, 1f);
-			test3.transform.localPosition = v3;
-			test3.transform.parent = null;
+			hitEffect.transform.localPosition = v3;
+			hitEffect.transform.parent = null;
 		}
 	}
 
 	public void effectDie(Transform posForEffect, bool amIBoss = false, bool amIRock = false) {
-		GameObject test5;
+		GameObject explosion;
 		if (!amIBoss) {
 			if (amIRock && effectExplodeRock != null) {
-				test5 = Instantiate (effectExplodeRock, transform.position, transform.rotation) as GameObject;
+				explosion = Instantiate (effectExplodeRock, transform.position, transform.rotation) as GameObject;
 			} else if (effectExplode != null) {
-				test5 = Instantiate (effectExplode, transform.position, transform.rotation) as GameObject;
+				explosion = Instantiate (effectExplode, transform.position, transform.rotation) as GameObject;
 			} else {
 				// With no explosion prefab assigned nothing is spawned.
 				return;
 			}
 		} else {
 			if (effectExplodeBoss != null) {
-				test5 = Instantiate (effectExplodeBoss, transform.position, transform.rotation) as GameObject;
+				explosion = Instantiate (effectExplodeBoss, transform.position, transform.rotation) as GameObject;
 				// Only boss deaths trigger the screen flash.
 				flashAnim.Play ("Flash");
 			} else {
@@ -391,11 +391,11 @@ public class EffectsController : MonoBehaviour {
 			}
 		}
 
-		test5.transform.parent = posForEffect;
-		Vector3 v4 = Vector3.zero;
-		v4.z -= 0.3f;
-		test5.transform.localPosition = v4;
-		test5.transform.parent = null;
+		explosion.transform.parent = posForEffect;
+		Vector3 offset = Vector3.zero;
+		offset.z -= 0.3f;
+		explosion.transform.localPosition = offset;
+		explosion.transform.parent = null;
 	}
 
 	public void prestigeEffect() {
@@ -439,8 +439,7 @@ public class EffectsController : MonoBehaviour {
 		gCoin.GetComponent<Coin> ().setupValue (worthValue);
 
 		gCoin.transform.SetParent (enemyPosition);
-		Vector3 v3 = Vector3.zero;
-		gCoin.transform.localPosition = v3;
+		gCoin.transform.localPosition = Vector3.zero;
 		gCoin.transform.Rotate (0, UnityEngine.Random.Range (-180, 180), 0);
 		// Speed is zeroed so the coin stays put until GoToCoinPosition releases it.
 		gCoin.GetComponent<MoveTo> ().speed = 0;

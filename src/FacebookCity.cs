@@ -215,10 +215,10 @@ public class FacebookCity : FacebookCore
                         this.taggableFriends = new List<FacebookTaggableFriend>();
                     }
                 }
-                catch (UnityException agh)
+                catch (UnityException ex)
                 {
-                    Debug.LogError(agh.Message);
-                    Debug.LogError(agh.StackTrace);
+                    Debug.LogError(ex.Message);
+                    Debug.LogError(ex.StackTrace);
                     Debug.Log(res.Text);
                 }
             }
@@ -268,22 +268,22 @@ public class FBlogro
     public int comments;
     public string instance_id = string.Empty;
 
-    public FBlogro(string i, string ti, string ur, string de, string iu, string po)
+    public FBlogro(string _id, string _title, string _url, string _description, string _imageUrl, string po)
     {
-        id = i;
-        title = ti;
-        url = ur;
-        description = de;
-        image_url = iu;
+        id = _id;
+        title = _title;
+        url = _url;
+        description = _description;
+        image_url = _imageUrl;
     }
 
-    public void achieve(string ii, string li, string co)
+    public void achieve(string _instanceId, string _likes, string _comments)
     {
-        instance_id = ii;
+        instance_id = _instanceId;
         // int.Parse throws on null, empty or non-numeric text, leaving instance_id already set
         // while likes and comments may be unchanged.
-        likes = int.Parse(li);
-        comments = int.Parse(co);
+        likes = int.Parse(_likes);
+        comments = int.Parse(_comments);
     }
 
     /// <summary>
@@ -328,37 +328,37 @@ public class FBprofile
     /// <summary>
     /// The rank argument is accepted but not stored; friend profiles keep the constructor's -1.
     /// </summary>
-    public static FBprofile FBfriend(string i, string n, string s, int rank = -1)
+    public static FBprofile FBfriend(string id, string name, string score, int rank = -1)
     {
         FBprofile ret = new FBprofile(true);
         ret.scores = new Dictionary<int, string>();
-        ret.id = i;
-        ret.name = n;
-        ret.score = s;
+        ret.id = id;
+        ret.name = name;
+        ret.score = score;
         // The picture URL is built from the id, so an empty id yields a URL with no user segment.
         ret.picture = "https://graph.facebook.com/" + ret.id + "/picture?width=100&height=100";
         return ret;
     }
 
-    public static FBprofile FBfriend(string i, string n)
+    public static FBprofile FBfriend(string id, string name)
     {
         FBprofile ret = new FBprofile(true);
         ret.scores = new Dictionary<int, string>();
-        ret.id = i;
-        ret.name = n;
+        ret.id = id;
+        ret.name = name;
         // Friends created without a score get an empty score rather than "0".
         ret.score = string.Empty;
         ret.picture = "https://graph.facebook.com/" + ret.id + "/picture?width=100&height=100";
         return ret;
     }
 
-    public static FBprofile FBUser(string i, string n, string s, int rank = -1)
+    public static FBprofile FBUser(string id, string name, string score, int rank = -1)
     {
         FBprofile ret = new FBprofile(false);
         ret.scores = new Dictionary<int, string>();
-        ret.id = i;
-        ret.name = n;
-        ret.score = s;
+        ret.id = id;
+        ret.name = name;
+        ret.score = score;
         ret.picture = "https://graph.facebook.com/" + ret.id + "/picture?width=100&height=100";
         ret.rank = rank;
         return ret;

@@ -63,9 +63,9 @@ public class Fairy : MonoBehaviour {
         }
     }
 
-    public void Init(Prize pr)
+    public void Init(Prize prize)
     {
-        reward = pr;
+        reward = prize;
     }
 
     public void ThrowReward()

@@ -69,10 +69,10 @@ public class LocaleTextReplacer : MonoBehaviour
 	                text = text.ToLowerInvariant();
 
 	                //Creamos una copia pasada a mayúscula
-	                string copyText = text.Substring(0,1).ToUpperInvariant();
+	                string firstLetter = text.Substring(0,1).ToUpperInvariant();
 
 	                //Lo concatenamos al resto añadido a continuación
-	                text = copyText + text.Substring(1);
+	                text = firstLetter + text.Substring(1);
                 }
                 break;
 

@@ -157,10 +157,10 @@ public class Mercenary : Character
         // Mercenaries 9 and 10 also throw a barrel, to the right and left.
         if (id == 9 || id == 10)
         {
-            GameObject b = Instantiate(barril);
-            b.SetActive(true);
-            Animator anim = b.GetComponent<Animator>();
-            b.transform.SetParent(barril.transform.parent);
+            GameObject barrel = Instantiate(barril);
+            barrel.SetActive(true);
+            Animator anim = barrel.GetComponent<Animator>();
+            barrel.transform.SetParent(barril.transform.parent);
             if (id == 9)
             {
                 anim.Play("BarrilRight");

@@ -60,7 +60,7 @@ public class MercenaryControl : MonoBehaviour
             int unlockType = CsvParser.parse<int>(row[column].ToString().Trim());
 
             column++;
-            string decript = CsvParser.parse<string>(row[column].ToString().Trim());
+            string description = CsvParser.parse<string>(row[column].ToString().Trim());
 
             column++;
             int idReference = CsvParser.parse<int>(row[column].ToString().Trim());
@@ -71,7 +71,7 @@ public class MercenaryControl : MonoBehaviour
             column++;
             int level = CsvParser.parse<int>(row[column].ToString().Trim());
 
-            MercenaryUnlock mercUnlock = new MercenaryUnlock(unlockId, decript, unlockType, idReference, value, level);
+            MercenaryUnlock mercUnlock = new MercenaryUnlock(unlockId, description, unlockType, idReference, value, level);
 
             // Rows are appended in file order, so an unlock's index in its list is its position
             // among that merc's rows, not the unlockId column.
@@ -138,12 +138,12 @@ public class MercenaryControl : MonoBehaviour
     }
 
     /// <summary>
-    /// unlockId is the list index from recalculateUnlocks, not MercenaryUnlock.id; mercId is
+    /// unlockIndex is the list index from recalculateUnlocks, not MercenaryUnlock.id; mercId is
     /// 1-based.
     /// </summary>
-    public void applyUnlock(int mercId, int unlockId)
+    public void applyUnlock(int mercId, int unlockIndex)
     {
-        MercenaryUnlock u = mercUnlocks[mercId][unlockId];
+        MercenaryUnlock u = mercUnlocks[mercId][unlockIndex];
         Mercenary merc = mercenaries[mercId-1].GetComponent<Mercenary>();
         switch (u.unlockType)
         {

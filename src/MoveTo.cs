@@ -19,7 +19,7 @@ public class MoveTo : MonoBehaviour
     private Animator animator;
 
 	private Vector3 destination;
-    private Vector3 vAux;
+    private Vector3 clampedPos;
 
     // Use this for initialization
     void Start ()
@@ -31,10 +31,10 @@ public class MoveTo : MonoBehaviour
             animator = myTransform.FindChild("Animator").GetComponent<Animator>();
     }
 
-    IEnumerator killEnemy(GameObject gen, float delayTime)
+    IEnumerator killEnemy(GameObject enemy, float delayTime)
     {
         yield return new WaitForSeconds(delayTime);
-        GameController.instance.enemyPool.killEnemy(gen, false);
+        GameController.instance.enemyPool.killEnemy(enemy, false);
     }
 
 	// Update is called once per frame
@@ -93,15 +93,15 @@ public class MoveTo : MonoBehaviour
         // Clamps local x into [neverGoBelow, neverGoOver] after the world-space move.
         if (myTransform.localPosition.x < neverGoBelow)
         {
-            vAux = myTransform.localPosition;
-            vAux.x = neverGoBelow;
-            myTransform.localPosition = vAux;
+            clampedPos = myTransform.localPosition;
+            clampedPos.x = neverGoBelow;
+            myTransform.localPosition = clampedPos;
         }
         else if (myTransform.localPosition.x > neverGoOver)
         {
-            vAux = myTransform.localPosition;
-            vAux.x = neverGoOver;
-            myTransform.localPosition = vAux;
+            clampedPos = myTransform.localPosition;
+            clampedPos.x = neverGoOver;
+            myTransform.localPosition = clampedPos;
         }
 
         

@@ -4,9 +4,9 @@ public class Notifications : MonoBehaviour {
 
 
 	public static AndroidJavaObject currentActivity;
-	public static void inicializar(AndroidJavaObject cAct) {
+	public static void inicializar(AndroidJavaObject activity) {
 		if (!initialized) {
-            currentActivity = cAct;
+            currentActivity = activity;
 			initialized=true;
             checkConnection();
 		}

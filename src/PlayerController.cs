@@ -15,7 +15,7 @@ public class PlayerController : Character
     public Transform startingPoint;
 
     public List<GameObject> bullets, tripBullets;
-    private float timeSinceLastTap;
+    private float lastTapTime;
     private float timeSinceLastMove;
     public Sprite portrait;
     private bool rightHand;
@@ -165,19 +165,19 @@ public class PlayerController : Character
     public double attack(ref bool isCrit)
     {
         Enemy targetEnemy = GameController.instance.enemyPool.giveMeEnemy();
-        double damage3 = 0;
+        double hitDamage = 0;
         
         if(targetEnemy != null)
         {
             SoundManager.playSound(sound_atack_base + Random.Range(1,4));
-            GameObject g;
-            int i = firstBulletAvailable();
-            if(i > -1)
+            GameObject bullet;
+            int bulletIndex = firstBulletAvailable();
+            if(bulletIndex > -1)
             {
                 if(GameController.instance.isTripleAtk)
-                    g = tripBullets[i];
+                    bullet = tripBullets[bulletIndex];
                 else
-                    g = bullets[i];
+                    bullet = bullets[bulletIndex];
             }
             else
             {
@@ -185,31 +185,31 @@ public class PlayerController : Character
                 // template.
                 if(!GameController.instance.isTripleAtk)
                 {
-                    g = Instantiate(bullets[0], Vector3.zero, Quaternion.identity) as GameObject;
-                    g.transform.SetParent(bullets[0].transform.parent);
-                    bullets.Add(g);
+                    bullet = Instantiate(bullets[0], Vector3.zero, Quaternion.identity) as GameObject;
+                    bullet.transform.SetParent(bullets[0].transform.parent);
+                    bullets.Add(bullet);
                 }
                 else
                 {
-                    g = Instantiate(tripBullets[0], Vector3.zero, Quaternion.identity) as GameObject;
-                    g.transform.SetParent(tripBullets[0].transform.parent);
-                    tripBullets.Add(g);
+                    bullet = Instantiate(tripBullets[0], Vector3.zero, Quaternion.identity) as GameObject;
+                    bullet.transform.SetParent(tripBullets[0].transform.parent);
+                    tripBullets.Add(bullet);
                 }
             }
-            g.SetActive(true);
-            MoveTo mt = g.GetComponent<MoveTo>();
+            bullet.SetActive(true);
+            MoveTo mt = bullet.GetComponent<MoveTo>();
             mt.destroyOnArrive = true;
-            mt.transform.localPosition = g.transform.parent.localPosition;
-                mt.transform.localRotation = g.transform.parent.localRotation;
+            mt.transform.localPosition = bullet.transform.parent.localPosition;
+                mt.transform.localRotation = bullet.transform.parent.localRotation;
             mt.marginError = 0;
             mt.speed = 50;
-            Vector3 tmp = (targetEnemy == null ? g.transform.parent.position : targetEnemy.transform.position);
-            tmp = new Vector3(tmp.x, g.transform.parent.position.y, tmp.z);
-            mt.endpos = tmp;
+            Vector3 targetPos = (targetEnemy == null ? bullet.transform.parent.position : targetEnemy.transform.position);
+            targetPos = new Vector3(targetPos.x, bullet.transform.parent.position.y, targetPos.z);
+            mt.endpos = targetPos;
 
             // A tap within 0.3 s of the last one alternates between the two animations; a slower
             // tap restarts the plain attack.
-            if (Time.time - timeSinceLastTap > 0.3f)
+            if (Time.time - lastTapTime > 0.3f)
             {
                 thisAnim.Play("Attack", 0, 0);
 
@@ -227,22 +227,22 @@ public class PlayerController : Character
                 }
                 rightHand = !rightHand;
             }
-            timeSinceLastTap = Time.time;
+            lastTapTime = Time.time;
 
             // Example: damage 100, 150% total and a roll of 1.1 gives round(165) = 165.
-            damage3 = Mathf.Round(Random.Range(lowerRandomFactor,upperRandomFactor) * (float)damage * (totalDamagePercentage / 100));
+            hitDamage = Mathf.Round(Random.Range(lowerRandomFactor,upperRandomFactor) * (float)damage * (totalDamagePercentage / 100));
 
-            float tmpRNG = Random.Range(0f, 100f);
+            float critRoll = Random.Range(0f, 100f);
 
             // relicriticalChance is a percent multiplier; 100 keeps the base chance.
-            if (tmpRNG <= criticalChance * (relicriticalChance/100))
+            if (critRoll <= criticalChance * (relicriticalChance/100))
             {
                 isCrit = true;
                 GameController.instance.statsController.criticalHits++;
                 GameController.instance.achivementController.checkCrits();
                 // criticalDamage is a percentage and relicriticalDamage a percent multiplier:
                 // 150% crit damage with a 110 relic multiplies the hit by 1.65, then rounds it.
-                damage3 = System.Math.Round(damage3 * criticalDamage * (relicriticalDamage/100) / 100);
+                hitDamage = System.Math.Round(hitDamage * criticalDamage * (relicriticalDamage/100) / 100);
             }
             else
             {
@@ -251,8 +251,8 @@ public class PlayerController : Character
         }
 
         if(GameController.instance.isTripleAtk)
-            damage3 *= 3;
-        return damage3;
+            hitDamage *= 3;
+        return hitDamage;
     }
 
     public void loadPlayer()

@@ -223,17 +223,17 @@ public class RelicsController : MonoBehaviour
     public void buyNewRelic()
     {
         // The number already owned picks the price index, so prices rise with each purchase.
-        int newRelicId = ownedRelics.Count;
+        int relicNum = ownedRelics.Count;
 
         if(availableRelics.Count == 0)
             return;
 
-        if (GameController.instance.prestigeController.buyNewRelic(newRelicId))
+        if (GameController.instance.prestigeController.buyNewRelic(relicNum))
         {
             // Random.Range with int arguments excludes the upper bound, so any available relic can
             // be drawn.
-            int idRelicToAdd = Random.Range(0, availableRelics.Count);
-            Relic relicToAdd = availableRelics[idRelicToAdd];
+            int indexToAdd = Random.Range(0, availableRelics.Count);
+            Relic relicToAdd = availableRelics[indexToAdd];
             relicToAdd.level = 1;
             relicToAdd.saveRelic();
 

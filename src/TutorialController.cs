@@ -86,7 +86,7 @@ public class TutorialController : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// In the shown code this is only called when the tutorial ends. Progress partway through is
+	/// This is only called when the tutorial ends, so progress partway through is
 	/// not persisted.
 	/// </summary>
 	public void saveTutorialState(){

@@ -135,32 +135,32 @@ public class UIAchivements : MonoBehaviour
 
         foreach (Achivement achi in GameController.instance.achivementController.achivements)
         {
-            GameObject achivement;
+            GameObject achiBox;
             // Do we have more items lying around?
             if (achiNum < achiBoxes.Count && achiBoxes[achiNum] != null)
             {
-                achivement = achiBoxes[achiNum];
+                achiBox = achiBoxes[achiNum];
             }
             else
             {
                 // If not create new instance
-                achivement = Instantiate(prefabBoxAchi);
+                achiBox = Instantiate(prefabBoxAchi);
             }
             // Icons pair with achievements by index, so iconsAchivements needs at least one sprite
             // per achievement.
-            achivement.GetComponent<UIBoxAchivement>().updateData(achi, iconsAchivements[achiNum]);
-            achivement.transform.SetParent(parentContent);
-            achivement.transform.localScale = Vector3.one;
-            achivement.transform.localPosition = Vector3.zero;
-            achivement.transform.localRotation = Quaternion.identity;
+            achiBox.GetComponent<UIBoxAchivement>().updateData(achi, iconsAchivements[achiNum]);
+            achiBox.transform.SetParent(parentContent);
+            achiBox.transform.localScale = Vector3.one;
+            achiBox.transform.localPosition = Vector3.zero;
+            achiBox.transform.localRotation = Quaternion.identity;
 
             // Add to pool only if it is not there
-            if (!achiBoxes.Contains(achivement))
+            if (!achiBoxes.Contains(achiBox))
             {
-                achiBoxes.Add(achivement);
+                achiBoxes.Add(achiBox);
             }
 
-            achivement.SetActive(true);
+            achiBox.SetActive(true);
             achiNum++;
         }
     }

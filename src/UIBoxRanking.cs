@@ -18,7 +18,7 @@ public class UIBoxRanking : MonoBehaviour
         this.position.text = rank;
 
         // rank must parse as a float; float.Parse uses the current culture.
-        var _rank = float.Parse(rank);
+        var rankValue = float.Parse(rank);
 
         float bronze = GameController.instance.bronzeRank;
         float silver = GameController.instance.silverRank;
@@ -30,15 +30,15 @@ public class UIBoxRanking : MonoBehaviour
         laurelSmallIcon.SetActive(false);
 
         // top3
-        if (_rank % bronze == 1 || _rank % silver == 1 || _rank % gold == 1 || _rank % master == 1)
+        if (rankValue % bronze == 1 || rankValue % silver == 1 || rankValue % gold == 1 || rankValue % master == 1)
         {
         	laurelFullIcon.SetActive(true);
         }
-        if (_rank % bronze == 2 || _rank % silver == 2 || _rank % gold == 2 || _rank % master == 2)
+        if (rankValue % bronze == 2 || rankValue % silver == 2 || rankValue % gold == 2 || rankValue % master == 2)
         {
         	laurelHalfIcon.SetActive(true);
         }
-        if (_rank % bronze == 3 || _rank % silver == 3 || _rank % gold == 3 || _rank % master == 3)
+        if (rankValue % bronze == 3 || rankValue % silver == 3 || rankValue % gold == 3 || rankValue % master == 3)
         {
         	laurelSmallIcon.SetActive(true);
         }

@@ -214,9 +214,9 @@ public class UIMercenary : MonoBehaviour
             mercCosts[0].text = NumberConvertor.formatNumber((float)GameController.instance.playerProgression.getNextLevelMercCost(GameController.instance.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().levelMerc + 1, GameController.instance.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().id));
             // The upgrade gain is the difference between next-level and current-level damage.
             // Example: 40 at the current level and 55 at the next gives "+ 15".
-            float anteriorDps = (float)GameController.instance.playerProgression.getNextLevelMercInfo(GameController.instance.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().levelMerc, GameController.instance.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().id);
-            float actualDps = (float)GameController.instance.playerProgression.getNextLevelMercInfo(GameController.instance.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().levelMerc + 1, GameController.instance.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().id);
-            mercUpgrades[0].text = "+ " + NumberConvertor.formatNumber(actualDps - anteriorDps);
+            float currentDps = (float)GameController.instance.playerProgression.getNextLevelMercInfo(GameController.instance.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().levelMerc, GameController.instance.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().id);
+            float nextDps = (float)GameController.instance.playerProgression.getNextLevelMercInfo(GameController.instance.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().levelMerc + 1, GameController.instance.mercenaryControl.mercenaries[0].GetComponent<Mercenary>().id);
+            mercUpgrades[0].text = "+ " + NumberConvertor.formatNumber(nextDps - currentDps);
         }
         else
         {
@@ -272,9 +272,9 @@ public class UIMercenary : MonoBehaviour
             }
             for (int a = 0; a < mercUpgrades.Length; a++)
             {
-                float anteriorDps = (float)GameController.instance.playerProgression.getNextLevelMercInfo(GameController.instance.mercenaryControl.mercenaries[a].GetComponent<Mercenary>().levelMerc, GameController.instance.mercenaryControl.mercenaries[a].GetComponent<Mercenary>().id);
-                float actualDps = (float)GameController.instance.playerProgression.getNextLevelMercInfo(GameController.instance.mercenaryControl.mercenaries[a].GetComponent<Mercenary>().levelMerc + 1, GameController.instance.mercenaryControl.mercenaries[a].GetComponent<Mercenary>().id);
-                mercUpgrades[a].text = LocaleManager.getLiteral("_dmg") + " +" + NumberConvertor.formatNumber(actualDps - anteriorDps);
+                float currentDps = (float)GameController.instance.playerProgression.getNextLevelMercInfo(GameController.instance.mercenaryControl.mercenaries[a].GetComponent<Mercenary>().levelMerc, GameController.instance.mercenaryControl.mercenaries[a].GetComponent<Mercenary>().id);
+                float nextDps = (float)GameController.instance.playerProgression.getNextLevelMercInfo(GameController.instance.mercenaryControl.mercenaries[a].GetComponent<Mercenary>().levelMerc + 1, GameController.instance.mercenaryControl.mercenaries[a].GetComponent<Mercenary>().id);
+                mercUpgrades[a].text = LocaleManager.getLiteral("_dmg") + " +" + NumberConvertor.formatNumber(nextDps - currentDps);
             }
 
             // Shows the badge for every bonus already unlocked. Each mercenary is assumed to have

@@ -172,8 +172,8 @@ public class UIPerks : MonoBehaviour {
 
 		// The amount shown for the rain perk is 15000 times the XP value times the coin drop
 		// percent over 100. For example, 2 and 50 give 15000.
-		float dmg = 15000f * GameController.instance.playerProgression.getXpToGive(true) * (GameController.instance.generalCoinDrop/100f);
-		string title02 = LocaleManager.getLiteral("_make_it_rain", "x", NumberConvertor.formatNumber(dmg)) ;
+		float rainCoins = 15000f * GameController.instance.playerProgression.getXpToGive(true) * (GameController.instance.generalCoinDrop/100f);
+		string title02 = LocaleManager.getLiteral("_make_it_rain", "x", NumberConvertor.formatNumber(rainCoins)) ;
 
 		string title03 = LocaleManager.getLiteral("_end_cooldowns");
 		string title04 = LocaleManager.getLiteral("_kill_monster");

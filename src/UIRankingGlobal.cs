@@ -149,9 +149,9 @@ public class UIRankingGlobal : MonoBehaviour {
         {
             ArrayList scores = (ArrayList)result["data"];
 
-            for (int a = 0; a < scores.Count; a++)
+            for (int i = 0; i < scores.Count; i++)
             {
-                Dictionary<string, object> user = (Dictionary<string, object>)scores[a];
+                Dictionary<string, object> user = (Dictionary<string, object>)scores[i];
 
                 string name = SocialUtil.DecodeHtmlChars((string)((Dictionary<string, object>)user["user"])["name"]);
                 string userId = (string)(((Dictionary<string, object>)user["user"])["id"]);
@@ -190,9 +190,9 @@ public class UIRankingGlobal : MonoBehaviour {
                 GameObject box;
                 // Row objects are reused by index across loads; new ones are instantiated only
                 // when this result has more entries than any earlier one.
-                if (a < rows.Count)
+                if (i < rows.Count)
                 {
-                    box = rows[a];
+                    box = rows[i];
                 }
                 else
                 {

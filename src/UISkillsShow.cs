@@ -20,35 +20,35 @@ public class UISkillsShow : MonoBehaviour
         }
         for (int i = 0; i < iconAbilities.Length; i++)
         {
-            Color32 clear = new Color32(255, 255, 255, 255);
-            Ability a = GameController.instance.abilitiesControl.abilities[i];
+            Color32 iconColor = new Color32(255, 255, 255, 255);
+            Ability ability = GameController.instance.abilitiesControl.abilities[i];
 
-            if (a.unlocksAtLevel <= GameController.instance.Nivell)
+            if (ability.unlocksAtLevel <= GameController.instance.Nivell)
             {
                 if (iconAbilities[i].gameObject.activeSelf)
                 {
-                    iconAbilities[i].color = clear;
+                    iconAbilities[i].color = iconColor;
                 }
                 if (innerIconAbilities[i].gameObject.activeSelf)
                 {
-                    innerIconAbilities[i].color = clear;
+                    innerIconAbilities[i].color = iconColor;
                 }
             }
             else
             {
                 // A locked skill's alpha is half its progress toward unlocking. At level 20 of 40,
                 // 20/40/2 = 0.25, so byte 63. It stays below 0.5 while locked.
-                float alp = (float)GameController.instance.Nivell / (float)a.unlocksAtLevel / 2f;
+                float alp = (float)GameController.instance.Nivell / ability.unlocksAtLevel / 2f;
                 byte bAlp = (byte)(alp * 255f);
-                clear = new Color32(255, 255, 255, bAlp);
+                iconColor = new Color32(255, 255, 255, bAlp);
 
                 if (iconAbilities[i].gameObject.activeSelf)
                 {
-                    iconAbilities[i].color = clear;
+                    iconAbilities[i].color = iconColor;
                 }
                 if (innerIconAbilities[i].gameObject.activeSelf)
                 {
-                    innerIconAbilities[i].color = clear;
+                    innerIconAbilities[i].color = iconColor;
                 }
                 // Stops at the first locked skill, so every later icon stays transparent.
                 return;
