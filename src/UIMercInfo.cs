@@ -25,7 +25,7 @@ public class UIMercInfo : MonoBehaviour
     public Image[] backgroundUnlocks;
 
     /// <summary>
-    /// This field is not read or written by any of the code shown here.
+    /// Nothing reads or writes this field.
     /// </summary>
     List<int> availableImages;
 
